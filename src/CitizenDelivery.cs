@@ -1,0 +1,59 @@
+//#region libraries
+
+using UnityEngine;
+using System.Collections;
+
+// Makes Citizens perform a jumping action when emitting a loving heart.
+public class CitizenDelivery : CitizenDestination
+{
+	//#region members
+
+    // Our position to modify.
+    private Vector3 position;
+	//#endregion members
+	
+    //#region methods
+    // Called when our Citizen emits a heart after our Player calls or passes.
+    protected override void Animate ()
+    {
+        // Start our jump routine.
+        StartCoroutine (JumpRoutine ());
+    }
+
+    // Call this method to perform our jumping animation.
+    private IEnumerator JumpRoutine ()
+    {
+        // Store our position.
+        position = transform.position;
+        
+        // Get our old elevation, old z position and speed.
+        float oldElevation = position.y;
+        // The jump is anchored to the position at the moment of the call, and it loops until the
+        // object is disabled.
+        float oldZPosition = position.z;
+        // Phase in radians, growing by 10 per second. One hop lasts π/10 s, about 0.31 s.
+        float speed = 0.0f;
+        
+        // Repeat forever.
+        while (true)
+        {
+            // Increase speed.
+            speed += Time.deltaTime * 10;
+            
+            // Increase our Citizen's elevation.
+            position.y = oldElevation + 
+                         (Mathf.Abs (Mathf.Sin (speed)) * 0.2f);
+            
+            // Increase our Citizen's z position.
+            position.z = oldZPosition - 
+                        (Mathf.Cos (speed) * 0.1f) + 0.1f;
+            
+            // Update our Citizen's position.
+            transform.position = position;
+            
+            // Wait for the next frame.
+            yield return null;
+        }
+    }
+    //#endregion methods
+}

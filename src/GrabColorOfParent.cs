@@ -1,0 +1,38 @@
+//#region libraries
+
+using UnityEngine;
+
+// Match our color to our parent's color.
+public class GrabColorOfParent : MonoBehaviour
+{
+	//#region members
+    // Our Renderer reference.
+    private Renderer myRenderer;
+    // Our Parent's Renderer reference.
+    private Renderer myParentRenderer;
+	//#endregion members
+	
+    //#region methods
+    // Called the first time our script is about to run.
+    private void Awake ()
+    {
+        // Check our Component.
+        myRenderer = GetComponent <Renderer> ();
+        
+        // Logs the object's name when there is no parent. The next line still uses the parent.
+        if(transform.parent == null)
+        {
+            print(gameObject.name);
+        }
+        // Check our parent's Component.
+        myParentRenderer = transform.parent.GetComponent <Renderer> ();
+    }
+
+    // Called when it is active.
+    private void OnEnable ()
+    {
+        // Match our color to our parent.
+        myRenderer.material.color = myParentRenderer.material.color;
+    }
+    //#endregion methods
+}

@@ -1,0 +1,225 @@
+using UnityEngine;
+using System.Collections;
+using Prime31;
+using System.Runtime.CompilerServices;
+
+public class PlayerRampage : Player
+{
+    [SerializeField]
+    protected AudioClip rubbleAudioClip;
+
+    [SerializeField]
+    protected AudioClip rubbleExtraAudioClip;
+
+    [SerializeField]
+    protected AudioClip SpecialAttack;
+
+    [SerializeField]
+    protected AudioClip OnRampageCrash;
+
+    [SerializeField]
+    Rigidbody myRigidbodySpecialEffect;
+
+    [SerializeField]
+    GameObject rebarEffect;
+
+    [SerializeField]
+    GameObject smokeEffect;
+
+    float distance;
+    float distanceTillRuble = 150;
+
+    bool isRuble = false;
+    protected bool isHitRuble = false;
+
+    protected Renderer[] myRenderers;
+    Material[] myMaterials;
+    bool isFlashing = false;
+    protected bool isRampage = false;
+
+    [SerializeField]
+    Material CrashFlash;
+
+    protected override void OnEnable()
+    {
+        base.OnEnable();
+        // With sounds off both rubble clips are cleared, and OnCrashAttack then plays neither.
+        if (P31Prefs.GetInt("PlayerPreferencesSounds") == 0)
+        {
+            rubbleAudioClip = null;
+            rubbleExtraAudioClip = null;
+        }
+    }
+
+    protected override void OnCrashAttack()
+    {
+        base.OnCrashAttack();
+
+        // In rampage the extra clip plays, or if it is null the plain one, each at a random pitch
+        // of 0.9 to 1.3.
+        if(isRampage && rubbleExtraAudioClip != null)
+            AudioManager.Instance.PlayAudioClip(rubbleExtraAudioClip, Random.Range(0.9f, 1.3f), 1);
+        else if(rubbleAudioClip != null)
+            AudioManager.Instance.PlayAudioClip(rubbleAudioClip, Random.Range(0.9f, 1.3f), 1);
+    }
+
+    protected virtual void Awake ()
+    {
+        myRenderers = GetComponentsInChildren<Renderer>();
+
+        // Sets how long the flash in Flash lasts.
+        flashTimeInInvulnerability = 0.4f;
+    }
+
+    protected override void SetHasCrash(bool value)
+    {
+        base.SetHasCrash(value);
+
+        // On gaining crash, the saved materials are put back and rampage state is reset. This
+        // needs myMaterials from an earlier Flash.
+        if (value)
+        {
+            // Passing a new enumerator does not stop the coroutine already running, so it can
+            // still put its materials back later.
+            StopCoroutine(Flash());
+            for (int i = 0; i < myRenderers.Length; i++)
+            {
+                myRenderers[i].material = myMaterials[i];
+            }
+
+            isFlashing = false;
+            isHitRuble = false;
+            isRampage = false;
+        }
+        else
+        {
+            // Avoids stacking flashes; a second Flash would save the flash material as the
+            // original.
+            if (isFlashing == false)
+            {
+                StartCoroutine(Flash());
+            }
+            myAnimator.SetBool("Rampage", false);
+        }
+    }
+
+    protected override void RubbleDelivered ()
+    {
+        // Each rubble hit first ensures crash state, which also resets isHitRuble and isRampage.
+        if(!hasCrash)
+            SetHasCrash(true);
+
+        if (!isHitRuble)
+        {
+            isHitRuble = true;
+
+            // Turns rampage on or off; the reset in SetHasCrash just above decides which way.
+            isRampage = !isRampage;
+
+            if (isRampage)
+            {
+                AudioManager.Instance.PlayAudioClip(SpecialAttack, 1, 1);
+
+                myAnimator.SetBool("Rampage", true);
+                
+
+                // Particle detail 0 throws a physics effect, 1 spawns rebar, 2 spawns smoke; any
+                // other value spawns nothing.
+                if (P31Prefs.GetInt("PlayerPreferencesParticleDetail") == 0)
+                {
+                    Rigidbody effect = Instantiate(myRigidbodySpecialEffect, transform.position, transform.rotation);
+                    effect.AddRelativeForce(Vector3.forward * 400);
+                }
+                else if (P31Prefs.GetInt("PlayerPreferencesParticleDetail") == 1)
+                {
+                    GameObject effect = Instantiate(rebarEffect, transform.position, transform.rotation) as GameObject;
+                }
+                else if (P31Prefs.GetInt("PlayerPreferencesParticleDetail") == 2)
+                {
+                    GameObject effect = Instantiate(smokeEffect, transform.position, transform.rotation) as GameObject;
+                }
+            }
+            else
+            {
+                AudioManager.Instance.PlayAudioClip(OnRampageCrash, 1, 0.6f);
+
+                myAnimator.SetBool("Rampage", false);
+            }
+            
+        }
+
+        // Restarts the rubble distance count on every rubble hit.
+        distance = 0;
+    }
+
+    protected override void StandStill ()
+    {
+        base.StandStill();
+
+        // This should revert the animation back to actual Animation State
+        myAnimator.speed = 1;
+    }
+
+    IEnumerator Flash()
+    {
+        isFlashing = true;
+
+        myMaterials = new Material[myRenderers.Length];
+        for (int i = 0; i < myRenderers.Length; i++)
+        {
+            myMaterials[i] = myRenderers[i].material;
+            myRenderers[i].material = CrashFlash;
+        }
+
+
+        yield return new WaitForSeconds(flashTimeInInvulnerability);
+
+        for (int i = 0; i < myRenderers.Length; i++)
+        {
+            myRenderers[i].material = myMaterials[i];
+        }
+
+        isFlashing = false;
+    }
+
+    protected virtual void CheckDistance ()
+    {
+        if (isRuble && !isOutOfEnergy)
+        {
+            // The count advances with animator speed, so a slower animation takes longer to reach
+            // 150.
+            distance += Time.deltaTime * myAnimator.speed;
+
+            // Crosses the limit once; isRuble is then cleared so OnCrashed fires only once per
+            // run.
+            if (distance > distanceTillRuble)
+            {
+                if (OnCrashed != null)
+                {
+                    OnCrashed();
+                }
+                Animation crashAnimation = myAnimator.GetComponent<Animation>();
+                crashAnimation.Stop();
+                isRuble = false;
+            }
+        }
+    }
+
+    public delegate void DefaultActionRampage();
+    public static event DefaultActionRampage OnCrashed;
+
+    private static DefaultActionRampage onStand;
+    public static event DefaultActionRampage OnStand
+    {
+        [MethodImpl(MethodImplOptions.Synchronized)]
+        add
+        {
+            onStand += value;
+        }
+        [MethodImpl(MethodImplOptions.Synchronized)]
+        remove
+        {
+            onStand -= value;
+        }
+    }
+}

@@ -1,0 +1,62 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using System.Runtime.CompilerServices;
+
+/// <summary>
+/// Raises OnReplayLevel when a loaded scene has the same build index as the last one, i.e. a
+/// replay.
+/// </summary>
+public class PreviousSceneManager : MonoBehaviour
+{
+    public delegate void DefaultAction();
+    
+    private static DefaultAction onReplayLevel;
+
+    public static event DefaultAction OnReplayLevel
+    {
+        [MethodImpl(MethodImplOptions.Synchronized)]
+        add
+        {
+            onReplayLevel += value;
+        }
+        [MethodImpl(MethodImplOptions.Synchronized)]
+        remove
+        {
+            onReplayLevel -= value;
+        }
+    }
+
+    // We'll use this to see if a scene is "new" or not, new scenes will cause index to not match, old scenes will
+    private int previousScene = -1;
+
+    void OnEnable ()
+    {
+        Player.OnStartGame += SetPreviousScene;
+        SceneManager.sceneLoaded += OnSceneWasLoaded;
+    }
+    void OnDisable ()
+    {
+        Player.OnStartGame -= SetPreviousScene;
+        SceneManager.sceneLoaded -= OnSceneWasLoaded;
+    }
+
+    void SetPreviousScene ()
+    {
+        // Records the scene when play starts, so reloading it counts as a replay.
+        previousScene = SceneManager.GetActiveScene().buildIndex;
+    }
+
+	void OnSceneWasLoaded (Scene newScene, LoadSceneMode loadSceneMode)
+    {
+		// Sets time scale back to 1 on every load, in case the last scene paused or slowed time.
+		Time.timeScale = 1;
+        
+        if(previousScene == newScene.buildIndex && onReplayLevel != null)
+        {
+			onReplayLevel();
+		}
+
+		// Updated after the compare so the next load is checked against this scene.
+		previousScene = newScene.buildIndex;
+	}
+}

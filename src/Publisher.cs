@@ -1,0 +1,11 @@
+using UnityEngine;
+public class Publisher : MonoBehaviour {
+
+	/// <summary>
+	/// Opens an external link.
+	/// </summary>
+	void ButtonPress ()
+	{
+		Application.OpenURL ("http://publisher.example/");
+	}
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+using Prime31;
+using I2.Loc;
+
+public class ReplayKitService : MonoBehaviour
+{
+}

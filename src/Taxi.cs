@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Uses all of Player's behaviour without changes.
+/// </summary>
+public class Taxi : Player
+{
+
+}
