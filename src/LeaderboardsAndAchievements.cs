@@ -23,6 +23,15 @@ public class LeaderboardsAndAchievements : MonoBehaviour
 	public static event ScoreLoaded OnScoreLoaded;
 
 	public static LeaderboardsAndAchievements Instance  { get { return instance; } }
+
+	/// <summary>
+	/// Achievement numbers, in the order of the achievement metadata.
+	/// </summary>
+	public class AchievementsTypes
+	{
+		public const int FirstDelivery = 0, FiveDelivery = 1, TenDelivery = 2, TwentyDelivery = 3,
+			ThirtyDelivery = 4, FortyDelivery = 5, PostmanMaster = 6;
+	}
 	
 	void Awake ()
 	{

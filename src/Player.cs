@@ -44,6 +44,8 @@ public class Player : MonoBehaviour
     protected bool isOutOfEnergy;
 	protected bool isWrecked;
     protected bool isDriving;
+    protected bool hasCrash;
+    protected float flashTimeInInvulnerability;
 
 	[SerializeField]
 	protected AudioClip OnHitBoundaryAudioClip;
@@ -398,6 +400,10 @@ public class Player : MonoBehaviour
 			yield return null;
 		}
 	}
+
+    // Hooks the rampage riders override.
+    protected virtual void SetHasCrash(bool value) { hasCrash = value; }
+    protected virtual void RubbleDelivered() { }
 
 	void AnotherLife()
 	{

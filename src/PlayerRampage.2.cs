@@ -3,7 +3,7 @@ using System.Collections;
 using Prime31;
 using System.Runtime.CompilerServices;
 
-public class PlayerRampage : Player
+public partial class PlayerRampage : Player
 {
     [SerializeField]
     protected AudioClip rubbleAudioClip;
@@ -39,37 +39,6 @@ public class PlayerRampage : Player
 
     [SerializeField]
     Material CrashFlash;
-
-    protected override void OnEnable()
-    {
-        base.OnEnable();
-        // With sounds off both rubble clips are cleared, and OnCrashAttack then plays neither.
-        if (P31Prefs.GetInt("PlayerPreferencesSounds") == 0)
-        {
-            rubbleAudioClip = null;
-            rubbleExtraAudioClip = null;
-        }
-    }
-
-    protected override void OnCrashAttack()
-    {
-        base.OnCrashAttack();
-
-        // In rampage the extra clip plays, or if it is null the plain one, each at a random pitch
-        // of 0.9 to 1.3.
-        if(isRampage && rubbleExtraAudioClip != null)
-            AudioManager.Instance.PlayAudioClip(rubbleExtraAudioClip, Random.Range(0.9f, 1.3f), 1);
-        else if(rubbleAudioClip != null)
-            AudioManager.Instance.PlayAudioClip(rubbleAudioClip, Random.Range(0.9f, 1.3f), 1);
-    }
-
-    protected virtual void Awake ()
-    {
-        myRenderers = GetComponentsInChildren<Renderer>();
-
-        // Sets how long the flash in Flash lasts.
-        flashTimeInInvulnerability = 0.4f;
-    }
 
     protected override void SetHasCrash(bool value)
     {
@@ -150,14 +119,6 @@ public class PlayerRampage : Player
 
         // Restarts the rubble distance count on every rubble hit.
         distance = 0;
-    }
-
-    protected override void StandStill ()
-    {
-        base.StandStill();
-
-        // This should revert the animation back to actual Animation State
-        myAnimator.speed = 1;
     }
 
     IEnumerator Flash()

@@ -4,7 +4,7 @@ using UnityEngine;
 /// Each crash raises speed and energy decay, clamped at a limit, and a heart spawns every 31.2
 /// units of forward distance.
 /// </summary>
-public class PlayerRampage : Player
+public partial class PlayerRampage : Player
 {
     public static event DefaultAction OnBoundaryHit;
 
@@ -34,6 +34,11 @@ public class PlayerRampage : Player
         isStandStill = false;
 
         decayRate = myEnergyBar.DecayRate;
+
+        myRenderers = GetComponentsInChildren<Renderer>();
+
+        // Sets how long the flash in Flash lasts.
+        flashTimeInInvulnerability = 0.4f;
     }
 
     protected override void OnEnable()
@@ -44,6 +49,13 @@ public class PlayerRampage : Player
         CitizenMovement.OnCrash += OnCrashAttack;
         Scooter.OnCrash += OnCrashAttack;
         SidewalkAccessory.OnCrash += OnCrashAttack;
+
+        // With sounds off both rubble clips are cleared, and OnCrashAttack then plays neither.
+        if (Prime31.P31Prefs.GetInt("PlayerPreferencesSounds") == 0)
+        {
+            rubbleAudioClip = null;
+            rubbleExtraAudioClip = null;
+        }
     }
 
     protected override void OnDisable()
@@ -59,6 +71,9 @@ public class PlayerRampage : Player
     protected virtual void StandStill()
     {
         isStandStill = true;
+
+        // This should revert the animation back to actual Animation State
+        myAnimator.speed = 1;
     }
 
     protected virtual void OnCrashAttack()
@@ -79,6 +94,13 @@ public class PlayerRampage : Player
             decayRate = 0.4f;
             myEnergyBar.SetDecayRate(decayRate);
         }
+
+        // In rampage the extra clip plays, or if it is null the plain one, each at a random pitch
+        // of 0.9 to 1.3.
+        if(isRampage && rubbleExtraAudioClip != null)
+            AudioManager.Instance.PlayAudioClip(rubbleExtraAudioClip, Random.Range(0.9f, 1.3f), 1);
+        else if(rubbleAudioClip != null)
+            AudioManager.Instance.PlayAudioClip(rubbleAudioClip, Random.Range(0.9f, 1.3f), 1);
     }
 
     protected override void Update()
