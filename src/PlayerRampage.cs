@@ -51,7 +51,7 @@ public partial class PlayerRampage : Player
         SidewalkAccessory.OnCrash += OnCrashAttack;
 
         // With sounds off both rubble clips are cleared, and OnCrashAttack then plays neither.
-        if (Prime31.P31Prefs.GetInt("PlayerPreferencesSounds") == 0)
+        if (Prime31.P31Prefs.GetInt("SoundEffects", 1) == 0)
         {
             rubbleAudioClip = null;
             rubbleExtraAudioClip = null;

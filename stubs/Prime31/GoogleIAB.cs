@@ -1,7 +1,7 @@
 // Stand-in for Prime31's Google Play billing plug-in (GoogleIAB, GoogleIABManager and the product
 // and purchase records). No store is reached: init reports billing as supported, queryInventory
-// answers from the catalogue the host registers, and purchaseProduct answers unpaid. Only a test's
-// own call (CompletePurchaseForTest) completes a purchase; consumeProduct then consumes it.
+// answers from the catalogue the host fills (AddProduct), and purchaseProduct answers unpaid. Only
+// a test's own call (CompletePurchaseForTest) completes a purchase; consumeProduct consumes it.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -71,7 +71,7 @@ namespace Prime31
 
 	public static class GoogleIAB
 	{
-		// The products the host registered, in registration order.
+		// The products the host added, in the order added.
 		static readonly List<GoogleSkuInfo> catalogue = new List<GoogleSkuInfo>();
 		// Completed purchases that have not been consumed yet, by product id.
 		static readonly Dictionary<string, GooglePurchase> owned = new Dictionary<string, GooglePurchase>();
@@ -134,8 +134,9 @@ namespace Prime31
 			GoogleIABManager.RaiseConsumePurchaseSucceeded(purchase);
 		}
 
-		/// <summary>Stand-in only (host): adds a product to the store's catalogue.</summary>
-		public static void RegisterProduct(string productId, string price, string currencyCode)
+		/// <summary>Stand-in only (host): adds a product to the store's catalogue, or changes its price.
+		/// The id is matched exactly (InAppPurchasing asks for lowercase ids).</summary>
+		public static void AddProduct(string productId, string price, string currencyCode)
 		{
 			GoogleSkuInfo info = Find(productId);
 			if (info == null)
@@ -147,12 +148,18 @@ namespace Prime31
 			info.priceCurrencyCode = currencyCode;
 		}
 
-		/// <summary>Stand-in only (tests): the store completes a paid purchase of a registered product
+		/// <summary>Stand-in only (host): empties the catalogue; purchases already made stay owned.</summary>
+		public static void ClearCatalogue()
+		{
+			catalogue.Clear();
+		}
+
+		/// <summary>Stand-in only (tests): the store completes a paid purchase of a product in the catalogue
 		/// and raises purchaseSucceededEvent; the purchase is owned until consumed.</summary>
 		public static void CompletePurchaseForTest(string productId)
 		{
 			if (Find(productId) == null)
-				throw new ArgumentException("not a registered product: " + productId);
+				throw new ArgumentException("not a product in the catalogue: " + productId);
 			var purchase = new GooglePurchase { productId = productId };
 			owned[productId] = purchase;
 			Debug.Log("GoogleIAB: purchased " + productId);

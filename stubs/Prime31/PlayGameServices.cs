@@ -1,6 +1,6 @@
 // Stand-in for Prime31's Google Play Game Services plug-in (PlayGameServices, GPGManager and the
 // GPG records). A local player is signed in; the leaderboards and achievements are the ones the host
-// registers; submitted scores (the best per leaderboard), unlocked achievements and saved snapshots
+// adds; submitted scores (the best per leaderboard), unlocked achievements and saved snapshots
 // are kept in memory and handed back through GPGManager's events.
 using System;
 using System.Collections.Generic;
@@ -50,29 +50,27 @@ namespace Prime31
 	public static class GPGManager
 	{
 		public static event Action<string> authenticationSucceededEvent;
-		public static event Action<string> authenticationFailedEvent;
 		public static event Action<string> reloadDataForKeySucceededEvent;
 		public static event Action<GPGScore> loadCurrentPlayerLeaderboardScoreSucceededEvent;
 		public static event Action<string, string> loadCurrentPlayerLeaderboardScoreFailedEvent;
-		// The snapshot list screen (showSnapshotList) is never opened, so its three events never fire.
-		public static event Action<GPGSnapshotMetadata> snapshotListUserSelectedSnapshotEvent;
-		public static event Action snapshotListUserRequestedNewSnapshotEvent;
-		public static event Action snapshotListCanceledEvent;
 		public static event Action<GPGSnapshot> loadSnapshotSucceededEvent;
 		public static event Action<string> loadSnapshotFailedEvent;
 		public static event Action saveSnapshotSucceededEvent;
 		public static event Action<string> saveSnapshotFailedEvent;
 
+		// Sign-in never fails here and the snapshot list screen (showSnapshotList) is never opened,
+		// so these events never fire and keep no listeners.
+		public static event Action<string> authenticationFailedEvent { add { } remove { } }
+		public static event Action<GPGSnapshotMetadata> snapshotListUserSelectedSnapshotEvent { add { } remove { } }
+		public static event Action snapshotListUserRequestedNewSnapshotEvent { add { } remove { } }
+		public static event Action snapshotListCanceledEvent { add { } remove { } }
+
 		internal static void ClearEvents()
 		{
 			authenticationSucceededEvent = null;
-			authenticationFailedEvent = null;
 			reloadDataForKeySucceededEvent = null;
 			loadCurrentPlayerLeaderboardScoreSucceededEvent = null;
 			loadCurrentPlayerLeaderboardScoreFailedEvent = null;
-			snapshotListUserSelectedSnapshotEvent = null;
-			snapshotListUserRequestedNewSnapshotEvent = null;
-			snapshotListCanceledEvent = null;
 			loadSnapshotSucceededEvent = null;
 			loadSnapshotFailedEvent = null;
 			saveSnapshotSucceededEvent = null;
@@ -269,16 +267,25 @@ namespace Prime31
 				});
 		}
 
-		/// <summary>Stand-in only (host): adds a leaderboard; the game matches its title to a scene name.</summary>
-		public static void RegisterLeaderboard(string leaderboardId, string title)
+		/// <summary>Stand-in only (host): adds a leaderboard; the game matches its title to a scene name.
+		/// The id is the title unless one is given.</summary>
+		public static void AddLeaderboard(string title, string leaderboardId = null)
 		{
-			leaderboards.Add(new GPGLeaderboardMetadata { leaderboardId = leaderboardId, title = title });
+			leaderboards.Add(new GPGLeaderboardMetadata { leaderboardId = leaderboardId ?? title, title = title });
 		}
 
-		/// <summary>Stand-in only (host): adds an achievement; the game indexes them in registration order.</summary>
-		public static void RegisterAchievement(string achievementId)
+		/// <summary>Stand-in only (host): adds an achievement; the game indexes them in the order added.</summary>
+		public static void AddAchievement(string achievementId)
 		{
 			achievements.Add(new GPGAchievementMetadata { achievementId = achievementId });
+		}
+
+		/// <summary>Stand-in only (host): forgets the leaderboards and achievements added; what was
+		/// kept for them stays.</summary>
+		public static void ClearMetadata()
+		{
+			leaderboards.Clear();
+			achievements.Clear();
 		}
 
 		/// <summary>Stand-in only (host, tests): the best score kept for a leaderboard, or null.</summary>
@@ -301,7 +308,7 @@ namespace Prime31
 			return snapshots.TryGetValue(snapshotName, out kept) ? (byte[])kept.snapshotData.Clone() : null;
 		}
 
-		/// <summary>Stand-in only (host, between runs): signs out and forgets the registered
+		/// <summary>Stand-in only (host, between runs): signs out and forgets the added
 		/// leaderboards and achievements, everything kept and every listener of GPGManager's events.</summary>
 		public static void HostReset()
 		{

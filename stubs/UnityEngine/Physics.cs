@@ -288,7 +288,7 @@ namespace UnityEngine
 				if ((layerMask & (1 << c.gameObject.layer)) == 0 || (c.isTrigger && query == QueryTriggerInteraction.Ignore))
 					continue;
 				Bounds b = c.bounds;
-				if (b.IntersectRay(ray, out float distance) && distance <= nearest)
+				if (b.IntersectRay(ray, out float distance) && distance >= 0f && distance <= nearest)
 				{
 					nearest = distance;
 					found = true;

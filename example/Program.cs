@@ -1,0 +1,265 @@
+// The start: registers the scenes, loads the loader scene and plays the host's part, reading
+// commands one a line from standard input (see the README for the list).
+using System;
+using System.Globalization;
+using System.IO;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using TMPro;
+using Prime31;
+
+namespace Example
+{
+	// One playable character: its scene is named after it.
+	public class Character
+	{
+		public string Name;
+		public int HeartCost;
+		public Type Rider;
+		public bool ScoresDistance; // the best kept is a distance (a float pref) rather than a count
+
+		public Character(string name, int heartCost, Type rider, bool scoresDistance)
+		{
+			Name = name;
+			HeartCost = heartCost;
+			Rider = rider;
+			ScoresDistance = scoresDistance;
+		}
+	}
+
+	public static class Program
+	{
+		// In Snapshots' order; the select screen's carousel follows it too.
+		public static readonly Character[] Characters =
+		{
+			new Character("Delivery Dude", 0, typeof(Player), false),
+			new Character("Gamer Girl", 0, typeof(Player), false),
+			new Character("Tacky Tourist", 150, typeof(TackyTourist), false),
+			new Character("Cute Couple", 521, typeof(CuteCouple), false),
+			new Character("Tardy Taxi", 200, typeof(Taxi), false),
+			new Character("Awkward Ambulance", 250, typeof(Taxi), false),
+			new Character("Busy Bus", 300, typeof(Taxi), false),
+			new Character("Grumpy Goat", 100, typeof(GrumpyGoat), true),
+			new Character("Rude Rhino", 400, typeof(RudeRhino), true),
+			new Character("Wrecking Ball", 500, typeof(WreckingBallPlayer), true),
+			new Character("Crazy Cyclist", 150, typeof(CrazyCyclist), true),
+			new Character("Cozy Cart", 350, typeof(CrazyCyclist), true),
+			new Character("Paranoid Patient", 300, typeof(ParanoidPatient), true),
+			new Character("Cyclo Chimp", 250, typeof(Taxi), false),
+			new Character("Persistent Police", 400, typeof(Player), false),
+			new Character("Reckless Robbers", 400, typeof(PlayerRobbers), true),
+			new Character("Ravenous Rex", 600, typeof(Player), false),
+			new Character("Jurassic Jeep", 600, typeof(CrazyCyclist), true),
+			new Character("Slick Skater", 450, typeof(SlickSkater), false),
+			new Character("Wicked Wheelchair", 350, typeof(Player), false),
+			new Character("Horrified Human", 666, typeof(HorrifiedHuman), true),
+			new Character("Ghoul Gobbler", 666, typeof(CrazyCyclist), true),
+		};
+
+		// The billing catalogue: item id (as InAppPurchasing names it), hearts, price.
+		public static readonly string[][] HeartPacks =
+		{
+			new[] { "GoGoFast200Hearts", "200", "$0.99" },
+			new[] { "GoGoFast1200Hearts", "1200", "$4.99" },
+			new[] { "GoGoFast3000Hearts", "3000", "$9.99" },
+		};
+		public const string Currency = "USD";
+
+		public static readonly string[] Achievements =
+		{
+			"First Delivery", "Five Deliveries", "Ten Deliveries", "Twenty Deliveries",
+			"Thirty Deliveries", "Forty Deliveries", "Postman Master"
+		};
+
+		public static void Main(string[] args)
+		{
+			string save = args.Length > 0 ? args[0] : Path.Combine(Directory.GetCurrentDirectory(), "save");
+			Directory.CreateDirectory(save);
+			Console.WriteLine("save folder: " + save);
+			EngineHost.Reset(save);
+			RegisterScenes();
+			SceneManager.LoadScene(0);
+			EngineHost.Run(1f);
+
+			string line;
+			while ((line = Console.ReadLine()) != null)
+			{
+				line = line.Trim();
+				if (line.Length == 0 || line.StartsWith("#"))
+					continue;
+				Console.WriteLine("> " + line);
+				if (line == "quit")
+					break;
+				try
+				{
+					Command(line);
+				}
+				catch (Exception e)
+				{
+					Console.WriteLine("! " + e);
+				}
+			}
+		}
+
+		public static void RegisterScenes()
+		{
+			EngineHost.RegisterScene("Loader", BuildLoader);
+			EngineHost.RegisterScene("ModeSelectScreen", SelectScene.Build);
+			foreach (Character character in Characters)
+			{
+				string name = character.Name;
+				EngineHost.RegisterScene(name, () => GameplayScene.Build(name));
+			}
+		}
+
+		// The persistent services object, then the loader that opens the saved character's scene.
+		static void BuildLoader()
+		{
+			GoogleIAB.ClearCatalogue();
+			foreach (string[] pack in HeartPacks)
+				GoogleIAB.AddProduct(pack[0].ToLower(), pack[2], Currency);
+			PlayGameServices.ClearMetadata();
+			foreach (Character character in Characters)
+				PlayGameServices.AddLeaderboard(character.Name);
+			foreach (string achievement in Achievements)
+				PlayGameServices.AddAchievement(achievement);
+
+			GameObject services = Build.Make("Services", null, typeof(Services), typeof(AdManager), typeof(InAppPurchasing),
+				typeof(LeaderboardsAndAchievements), typeof(Snapshots));
+			SpinMasterDJ dj = services.AddComponent<SpinMasterDJ>();
+			dj.Intro = Music(services, "Intro", 90f);
+			dj.Gameplay = Music(services, "Gameplay", 120f);
+			dj.Wasted = Music(services, "Wasted", 30f);
+			services.AddComponent<AudioSource>();
+			services.AddComponent<AudioManager>();
+			services.AddComponent<PreviousSceneManager>();
+			services.AddComponent<ScreenResolution>();
+			services.AddComponent<SceneLoader>();
+		}
+
+		static AudioSource Music(GameObject parent, string name, float seconds)
+		{
+			AudioSource source = Build.Make(name, parent, typeof(AudioSource)).GetComponent<AudioSource>();
+			source.clip = Clip(name, seconds);
+			source.loop = true;
+			return source;
+		}
+
+		public static AudioClip Clip(string name, float seconds)
+		{
+			return AudioClip.Create(name, (int)(44100 * seconds), 1, 44100, false);
+		}
+
+		// ---- commands ----
+
+		static void Command(string line)
+		{
+			string[] words = line.Split(new[] { ' ' }, 2);
+			string rest = words.Length > 1 ? words[1].Trim() : string.Empty;
+			string[] args = rest.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+			switch (words[0])
+			{
+				case "tap": Tap(rest); break;
+				case "key":
+					KeyCode key = (KeyCode)Enum.Parse(typeof(KeyCode), args[0], true);
+					EngineHost.SetKey(key, true);
+					EngineHost.Run(Seconds(args[1]));
+					EngineHost.SetKey(key, false);
+					EngineHost.Frame();
+					break;
+				case "touch": Hold(args[0] == "left" ? 0.25f : 0.75f, Seconds(args[1])); break;
+				case "wait": EngineHost.Run(Seconds(args[0])); break;
+				case "back":
+					EngineHost.SetKey(KeyCode.Escape, true);
+					EngineHost.Frame();
+					EngineHost.SetKey(KeyCode.Escape, false);
+					EngineHost.Run(0.5f);
+					break;
+				case "alert":
+					EtceteraAndroid.PressAlertButton(rest);
+					EngineHost.Run(0.5f);
+					break;
+				case "show": Show(); break;
+				default: Console.WriteLine("! unknown command: " + words[0]); break;
+			}
+		}
+
+		static float Seconds(string text)
+		{
+			return float.Parse(text, CultureInfo.InvariantCulture);
+		}
+
+		// A touch that begins over the named object, seen by the camera that raycasts for it.
+		static void Tap(string name)
+		{
+			GameObject target = GameObject.Find(name);
+			if (target == null)
+			{
+				Console.WriteLine("! no active object named " + name);
+				return;
+			}
+			Collider collider = target.GetComponent<Collider>();
+			Vector3 centre = collider != null ? collider.bounds.center : target.transform.position;
+			Vector3 screen = CameraFor(target).WorldToScreenPoint(centre);
+			Touch touch = new Touch();
+			touch.fingerId = 0;
+			touch.position = new Vector2(screen.x, screen.y);
+			touch.phase = TouchPhase.Began;
+			EngineHost.SetTouches(touch);
+			EngineHost.Frame();
+			touch.phase = TouchPhase.Ended;
+			EngineHost.SetTouches(touch);
+			EngineHost.Frame();
+			EngineHost.SetTouches();
+			EngineHost.Run(0.5f);
+		}
+
+		// The UI camera MenuInput raycasts with for the UI layer, otherwise the camera showing the layer.
+		static Camera CameraFor(GameObject target)
+		{
+			if (target.layer == 5)
+			{
+				MenuInput menuInput = UnityEngine.Object.FindObjectOfType<MenuInput>();
+				if (menuInput != null)
+					return (Camera)Build.Get(menuInput, "UICamera");
+			}
+			foreach (Camera camera in Camera.allCameras)
+				if ((camera.cullingMask & (1 << target.layer)) != 0)
+					return camera;
+			return Camera.main;
+		}
+
+		// Holds a touch at that fraction of the screen's width, halfway up.
+		static void Hold(float x, float seconds)
+		{
+			Touch touch = new Touch();
+			touch.position = new Vector2(Screen.width * x, Screen.height * 0.5f);
+			touch.phase = TouchPhase.Began;
+			EngineHost.SetTouches(touch);
+			EngineHost.Frame();
+			touch.phase = TouchPhase.Stationary;
+			EngineHost.SetTouches(touch);
+			EngineHost.Run(seconds);
+			touch.phase = TouchPhase.Ended;
+			EngineHost.SetTouches(touch);
+			EngineHost.Frame();
+			EngineHost.SetTouches();
+			EngineHost.Frame();
+		}
+
+		static void Show()
+		{
+			string scene = SceneManager.GetActiveScene().name;
+			Console.WriteLine("scene: " + scene);
+			foreach (TextMeshPro text in UnityEngine.Object.FindObjectsOfType<TextMeshPro>())
+				Console.WriteLine("  " + text.gameObject.name + ": " + text.text);
+			Console.WriteLine("hearts: " + PlayerPrefs.GetInt("TotalHearts", 0));
+			Console.WriteLine("character: " + PlayerPrefs.GetString("CurrentCharacter", "Delivery Dude"));
+			Character character = Array.Find(Characters, c => c.Name == scene);
+			if (character != null)
+				Console.WriteLine("best: " + (character.ScoresDistance
+					? PlayerPrefs.GetFloat(scene, 0f).ToString("0.00", CultureInfo.InvariantCulture) + "m"
+					: PlayerPrefs.GetInt(scene, 0).ToString()));
+		}
+	}
+}
