@@ -1,6 +1,7 @@
 // The start: registers the scenes, loads the loader scene and plays the host's part, reading
 // commands one a line from standard input (see the README for the list).
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using UnityEngine;
@@ -56,12 +57,13 @@ namespace Example
 			new Character("Ghoul Gobbler", 666, typeof(CrazyCyclist), true),
 		};
 
-		// The billing catalogue: item id (as InAppPurchasing names it), hearts, price.
+		// The heart packs: the select screen's model name, the billing item id (as InAppPurchasing
+		// names it; the store keeps it lowercase) and its price.
 		public static readonly string[][] HeartPacks =
 		{
-			new[] { "GoGoFast200Hearts", "200", "$0.99" },
-			new[] { "GoGoFast1200Hearts", "1200", "$4.99" },
-			new[] { "GoGoFast3000Hearts", "3000", "$9.99" },
+			new[] { "200 Hearts", "GoGoFast200Hearts", "$0.99" },
+			new[] { "1200 Hearts", "GoGoFast1200Hearts", "$4.99" },
+			new[] { "3000 Hearts", "GoGoFast3000Hearts", "$9.99" },
 		};
 		public const string Currency = "USD";
 
@@ -73,7 +75,9 @@ namespace Example
 
 		public static void Main(string[] args)
 		{
-			string save = args.Length > 0 ? args[0] : Path.Combine(Directory.GetCurrentDirectory(), "save");
+			// Application.persistentDataPath: the first argument, or a folder under the user's local app data.
+			string appData = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
+			string save = args.Length > 0 ? args[0] : Path.Combine(appData.Length > 0 ? appData : Directory.GetCurrentDirectory(), "delivery-rider-example");
 			Directory.CreateDirectory(save);
 			Console.WriteLine("save folder: " + save);
 			EngineHost.Reset(save);
@@ -96,8 +100,10 @@ namespace Example
 				}
 				catch (Exception e)
 				{
-					Console.WriteLine("! " + e);
+					Console.WriteLine("! " + e.Message);
 				}
+				if (Application.isQuitting)
+					break;
 			}
 		}
 
@@ -117,7 +123,7 @@ namespace Example
 		{
 			GoogleIAB.ClearCatalogue();
 			foreach (string[] pack in HeartPacks)
-				GoogleIAB.AddProduct(pack[0].ToLower(), pack[2], Currency);
+				GoogleIAB.AddProduct(pack[1].ToLower(), pack[2], Currency);
 			PlayGameServices.ClearMetadata();
 			foreach (Character character in Characters)
 				PlayGameServices.AddLeaderboard(character.Name);
@@ -147,12 +153,15 @@ namespace Example
 
 		public static AudioClip Clip(string name, float seconds)
 		{
-			return AudioClip.Create(name, (int)(44100 * seconds), 1, 44100, false);
+			AudioClip clip = new AudioClip();
+			clip.name = name;
+			clip.length = seconds;
+			return clip;
 		}
 
 		// ---- commands ----
 
-		static void Command(string line)
+		public static void Command(string line)
 		{
 			string[] words = line.Split(new[] { ' ' }, 2);
 			string rest = words.Length > 1 ? words[1].Trim() : string.Empty;
@@ -168,6 +177,10 @@ namespace Example
 					EngineHost.Frame();
 					break;
 				case "touch": Hold(args[0] == "left" ? 0.25f : 0.75f, Seconds(args[1])); break;
+				case "swipe":
+					for (int i = args.Length > 1 ? int.Parse(args[1]) : 1; i > 0; i--)
+						Swipe(args[0] == "left" ? -1f : 1f);
+					break;
 				case "wait": EngineHost.Run(Seconds(args[0])); break;
 				case "back":
 					EngineHost.SetKey(KeyCode.Escape, true);
@@ -201,6 +214,11 @@ namespace Example
 			Collider collider = target.GetComponent<Collider>();
 			Vector3 centre = collider != null ? collider.bounds.center : target.transform.position;
 			Vector3 screen = CameraFor(target).WorldToScreenPoint(centre);
+			if (!OnScreen(screen))
+			{
+				Console.WriteLine("! " + name + " is off screen");
+				return;
+			}
 			Touch touch = new Touch();
 			touch.fingerId = 0;
 			touch.position = new Vector2(screen.x, screen.y);
@@ -214,18 +232,23 @@ namespace Example
 			EngineHost.Run(0.5f);
 		}
 
-		// The UI camera MenuInput raycasts with for the UI layer, otherwise the camera showing the layer.
+		static bool OnScreen(Vector3 screen)
+		{
+			return screen.z > 0f && screen.x >= 0f && screen.x <= Screen.width && screen.y >= 0f && screen.y <= Screen.height;
+		}
+
+		static bool OnScreen(GameObject target)
+		{
+			Camera camera = CameraFor(target);
+			return camera == null || OnScreen(camera.WorldToScreenPoint(target.transform.position));
+		}
+
+		// The UI camera MenuInput raycasts with for the UI layer, otherwise the main camera.
 		static Camera CameraFor(GameObject target)
 		{
-			if (target.layer == 5)
-			{
-				MenuInput menuInput = UnityEngine.Object.FindObjectOfType<MenuInput>();
-				if (menuInput != null)
-					return (Camera)Build.Get(menuInput, "UICamera");
-			}
-			foreach (Camera camera in Camera.allCameras)
-				if ((camera.cullingMask & (1 << target.layer)) != 0)
-					return camera;
+			MenuInput menuInput = UnityEngine.Object.FindObjectOfType<MenuInput>();
+			if (target.layer == 5 && menuInput != null)
+				return (Camera)Build.Get(menuInput, "UICamera");
 			return Camera.main;
 		}
 
@@ -247,12 +270,44 @@ namespace Example
 			EngineHost.Frame();
 		}
 
+		// A drag across a quarter of the screen's width (left: -1, right: 1), then a rest.
+		static void Swipe(float direction)
+		{
+			const int steps = 10;
+			Touch touch = new Touch();
+			touch.position = new Vector2(Screen.width * 0.5f, Screen.height * 0.5f);
+			touch.phase = TouchPhase.Began;
+			EngineHost.SetTouches(touch);
+			EngineHost.Frame();
+			touch.deltaPosition = new Vector2(direction * Screen.width * 0.25f / steps, 0f);
+			touch.phase = TouchPhase.Moved;
+			for (int i = 0; i < steps; i++)
+			{
+				touch.position += touch.deltaPosition;
+				EngineHost.SetTouches(touch);
+				EngineHost.Frame();
+			}
+			touch.deltaPosition = Vector2.zero;
+			touch.phase = TouchPhase.Ended;
+			EngineHost.SetTouches(touch);
+			EngineHost.Frame();
+			EngineHost.SetTouches();
+			EngineHost.Run(1f);
+		}
+
 		static void Show()
 		{
 			string scene = SceneManager.GetActiveScene().name;
 			Console.WriteLine("scene: " + scene);
-			foreach (TextMeshPro text in UnityEngine.Object.FindObjectsOfType<TextMeshPro>())
-				Console.WriteLine("  " + text.gameObject.name + ": " + text.text);
+			// Every active text, root by root (the stand-in has no Object.FindObjectsOfType yet).
+			List<Transform> roots = new List<Transform>();
+			foreach (GameObject gameObject in GameObject.FindGameObjectsWithTag("Untagged"))
+				if (!roots.Contains(gameObject.transform.root))
+					roots.Add(gameObject.transform.root);
+			foreach (Transform root in roots)
+				foreach (TextMeshPro text in root.GetComponentsInChildren<TextMeshPro>())
+					if (text.isActiveAndEnabled)
+						Console.WriteLine("  " + text.gameObject.name + ": " + text.text + (OnScreen(text.gameObject) ? "" : "   (off screen)"));
 			Console.WriteLine("hearts: " + PlayerPrefs.GetInt("TotalHearts", 0));
 			Console.WriteLine("character: " + PlayerPrefs.GetString("CurrentCharacter", "Delivery Dude"));
 			Character character = Array.Find(Characters, c => c.Name == scene);
