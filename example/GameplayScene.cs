@@ -65,19 +65,20 @@ namespace Example
 			return m;
 		}
 
-		static Material flash, plain;
+		static Material flash;
+		static ObjectPoolerScript rampPool;
 
 		public static void Build(string characterName)
 		{
 			Character character = System.Array.Find(Program.Characters, c => c.Name == characterName);
 			Mode mode = ModeOf(characterName);
 			flash = Mat("CrashFlash", Color.white);
-			plain = Mat("Plain", new Color(0.5f, 0.5f, 0.5f));
 
-			ObjectPools pools = Pools(mode);
+			// Pools first: ObjectPools.CurrentObjectPool is set in its Awake and the spawners that
+			// wake after it take from it at once.
+			Pools(mode);
 			Make("Game", null, Vector3.zero, typeof(StartGame), typeof(EscapeButton)).GetComponent<StartGame>().Set("GameplayMusic", Program.Clip("Gameplay Music", 120f));
-			EnergyBar bar;
-			GameObject rider = Rider(character, mode, out bar);
+			GameObject rider = Rider(character, mode);
 			Drivers(mode, rider);
 			Extras(characterName, mode, rider);
 			Spawners(mode);
@@ -88,7 +89,7 @@ namespace Example
 
 		// ---- the rider ----
 
-		static GameObject Rider(Character character, Mode mode, out EnergyBar bar)
+		static GameObject Rider(Character character, Mode mode)
 		{
 			Type type = character != null ? character.Rider : typeof(Player);
 			GameObject rider = Make("Player", null, RiderStart, type, typeof(Rigidbody), typeof(BoxCollider), typeof(Animator), typeof(MeshFilter), typeof(MeshRenderer));
@@ -117,9 +118,9 @@ namespace Example
 			// bar's own x scale is the energy and may be 0.
 			GameObject holder = Make("EnergyBarHolder", rider, new Vector3(0f, 2.5f, 0f), typeof(EnergyBarUI));
 			holder.tag = "EnergyBar";
-			GameObject barObject = Make("EnergyBar", holder, Vector3.zero, characterName(character) == "Ghoul Gobbler" ? typeof(GhoulGobblerEnergyBar) : typeof(EnergyBar), typeof(MeshFilter), typeof(MeshRenderer));
+			GameObject barObject = Make("EnergyBar", holder, Vector3.zero, character != null && character.Name == "Ghoul Gobbler" ? typeof(GhoulGobblerEnergyBar) : typeof(EnergyBar), typeof(MeshFilter), typeof(MeshRenderer));
 			barObject.transform.localScale = new Vector3(1f, 0.15f, 1f);
-			bar = barObject.GetComponent<EnergyBar>();
+			EnergyBar bar = barObject.GetComponent<EnergyBar>();
 			Gradient colours = new Gradient();
 			colours.colorKeys = new[] { new GradientColorKey(Color.red, 0f), new GradientColorKey(new Color(1f, 0.92f, 0.016f), 0.5f), new GradientColorKey(new Color(0f, 1f, 0f), 1f) };
 			bar.Set("decayRate", mode.Decay).Set("energyDecrease", mode.Crash).Set("energyIncrease", mode.Fuel)
@@ -191,8 +192,6 @@ namespace Example
 				player.Set("Tourist", Make("Tourist", rider, new Vector3(0f, 1.2f, -0.5f), typeof(MeshRenderer)).transform);
 			return rider;
 		}
-
-		static string characterName(Character character) { return character != null ? character.Name : ""; }
 
 		// Parts only some characters carry.
 		static void Extras(string name, Mode mode, GameObject rider)
@@ -278,10 +277,9 @@ namespace Example
 
 		// ---- pools and spawners ----
 
-		static ObjectPools Pools(Mode mode)
+		static void Pools(Mode mode)
 		{
 			GameObject root = Make("ObjectPools", null, Vector3.zero, typeof(ObjectPools));
-			ObjectPools pools = root.GetComponent<ObjectPools>();
 			int citizenMask = (1 << ObstacleLayer) | (1 << TrafficLayer) | (1 << ScooterLayer);
 
 			GameObject[] walkers = System.Array.ConvertAll(mode.Walkers, type => Walker(type, citizenMask));
@@ -307,10 +305,7 @@ namespace Example
 			Pool(root, "heartPool", 32, HeartPrefab());
 			if (mode.Ramps)
 				rampPool = Pool(root, null, 6, RampPrefab());
-			return pools;
 		}
-
-		static ObjectPoolerScript rampPool;
 
 		static ObjectPoolerScript Pool(GameObject root, string field, int count, params GameObject[] prefabs)
 		{
@@ -373,7 +368,7 @@ namespace Example
 				scooters.transform.eulerAngles = new Vector3(0f, -90f * across, 0f);
 				Box(scooters, new Vector3(2f, 2f, 2f), new Vector3(0f, 1f, 0f), true);
 				if (mode.Ramps)
-					Make("RampSpot", block, new Vector3(-2.5f * across, 0f, 2f), typeof(PooledObjectSpawner)).GetComponent<PooledObjectSpawner>().Set("PooledObjects", rampPool);
+					Make("RampSpot", block, new Vector3(i % 2 == 0 ? 0f : -2.5f * across, 0f, 2f), typeof(PooledObjectSpawner)).GetComponent<PooledObjectSpawner>().Set("PooledObjects", rampPool);
 				if (mode.Bananas)
 					for (int k = 0; k < 2; k++)
 						Make("BananaSpot " + k, block, new Vector3((k == 0 ? -3f : 3f) * across, 0.5f, k == 0 ? -6f : 6f), typeof(BananaSpawner));
@@ -676,7 +671,7 @@ namespace Example
 			GameObject settings = Panel(ui, "SettingsMenu", typeof(SettingsMenu), new Vector3(0f, 0f, 10f), new Vector3(20f, 0f, 10f), false);
 			Button(settings, "SettingsBack", -1.4f, 3f, typeof(SettingsButton));
 			GameObject music = Button(settings, "MusicButton", 0f, 2f, typeof(MusicButton));
-			music.GetComponent<MusicButton>().Set("Label", music.GetComponentInChildren<TextMeshPro>());
+			music.GetComponent<MusicButton>().Set("Label", Label(music, ""));
 			Button(settings, "SoundEffectsButton", 0f, 1.2f, typeof(SoundEffectsButton)).GetComponent<SoundEffectsButton>()
 				.Set("SoundEffectsOn", Mat("Sound On", Color.white)).Set("SoundEffectsOff", Mat("Sound Off", new Color(0.5f, 0.5f, 0.5f)));
 			Button(settings, "LanguageButton", 0f, 0.4f, typeof(LanguageButton));
@@ -691,8 +686,7 @@ namespace Example
 			{
 				GameObject button = Button(languages, language, language == "English" ? -0.8f : 0.8f, 0f, typeof(I2.Loc.SetLanguage));
 				button.GetComponent<I2.Loc.SetLanguage>()._Language = language;
-				button.GetComponentInChildren<TextMeshPro>().text = language == "English" ? "English" : "中文";
-				button.GetComponentInChildren<TextMeshPro>().gameObject.AddComponent<LanguageButtonColorChange>()
+				Label(button, language == "English" ? "English" : "中文").gameObject.AddComponent<LanguageButtonColorChange>()
 					.Set("Language", language).Set("ActiveLanguageColor", new Color(1f, 0.92f, 0.016f)).Set("InactiveLanguageColor", Color.white);
 			}
 			GameObject credits = Panel(ui, "CreditsScreen", typeof(CreditsScreen), new Vector3(0f, -2.5f, 10f), new Vector3(-20f, -2.5f, 10f), false);
@@ -733,11 +727,12 @@ namespace Example
 			Button(over, "GameOverLeaderboardsButton", -1.2f, -1.5f, typeof(LeaderboardsButton));
 			Button(over, "GameOverAchievementsButton", 1.2f, -1.5f, typeof(AchievementsButton));
 			GameObject share = Button(over, "ShareButton", 1.2f, 0.2f, typeof(ShareButton));
-			share.GetComponent<ShareButton>().Set("MyText", share.GetComponentInChildren<TextMeshPro>()).Set("RecordMaterial", Mat("Record", Color.red)).Set("ShareMaterial", Mat("Share", new Color(0f, 0f, 1f)));
+			share.GetComponent<ShareButton>().Set("MyText", Label(share, "")).Set("RecordMaterial", Mat("Record", Color.red)).Set("ShareMaterial", Mat("Share", new Color(0f, 0f, 1f)));
 			Button(over, "ScreenshotButton", -1.2f, 0.2f, typeof(ScreenshotButton)).GetComponent<ScreenshotButton>().Set("PlayIcon", Make("PlayIcon", over, Vector3.zero, typeof(MeshRenderer)));
 			GameObject record = Button(over, "RecordButton", 1.2f, -0.8f, typeof(RecordButton));
-			record.GetComponent<RecordButton>().Set("MyText", record.GetComponentInChildren<TextMeshPro>());
+			record.GetComponent<RecordButton>().Set("MyText", Label(record, ""));
 
+			over.SetActive(false);
 			ui.GetComponent<UserInterfaceCamera>().Set("MainMenu", main).Set("GameOverMenu", over).Set("CharacterModel", ModelPrefab());
 			ui.GetComponent<UserInterfaceCamera>().ObjectiveText = mode.Objective;
 		}
@@ -772,16 +767,20 @@ namespace Example
 			return panel;
 		}
 
-		// A button MenuInput can tap: on the UI layer with a box, and a label.
+		// A button MenuInput can tap: on the UI layer, with a box.
 		static GameObject Button(GameObject parent, string name, float x, float y, params Type[] types)
 		{
 			GameObject button = Make(name, parent, new Vector3(x, y, 0f), typeof(MeshFilter), typeof(MeshRenderer));
 			button.layer = UILayer;
 			Box(button, new Vector3(1.2f, 0.6f, 0.2f), Vector3.zero, false);
-			Text(button, "Label", new Vector3(0f, 0f, -0.1f), name);
 			foreach (Type type in types)
 				button.AddComponent(type);
 			return button;
+		}
+
+		static TextMeshPro Label(GameObject button, string text)
+		{
+			return Text(button, "Label", new Vector3(0f, 0f, -0.1f), text).GetComponent<TextMeshPro>();
 		}
 
 		static GameObject Text(GameObject parent, string name, Vector3 position, string text, params Type[] types)

@@ -23,7 +23,7 @@ public class UserInterfaceCamera : MonoBehaviour
 
 	/// <summary>
 	/// Both slide through their SmoothTransition (MainMenu on the main menu), whose transitions
-	/// are protected, so they are reached by message.
+	/// are protected, so they are reached by message. The game-over menu wakes at game over.
 	/// </summary>
 	[SerializeField]
 	private GameObject MainMenu;
@@ -70,6 +70,7 @@ public class UserInterfaceCamera : MonoBehaviour
 	{
 		yield return new WaitForSeconds(gameOverDelay);
 
+		GameOverMenu.SetActive(true);
 		GameOverMenu.SendMessage("TransitionIn");
 
 		if (OnActivateGameOverScreen != null)

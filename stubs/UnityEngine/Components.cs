@@ -33,7 +33,7 @@ namespace UnityEngine
 		{
 			get
 			{
-				foreach (GameObject go in Runtime.LiveObjects())
+				foreach (GameObject go in Runtime.Objects)
 					if (go.tag == "MainCamera" && go.activeInHierarchy)
 					{
 						Camera camera = go.GetComponent<Camera>();
@@ -91,6 +91,12 @@ namespace UnityEngine
 		public void SetTrigger(string name)
 		{
 			m_Parameters[name] = true;
+			Play(name);
+		}
+
+		// A parameter set to start a clip (a trigger, a true bool, a non-zero integer) sends that clip's events.
+		private void Play(string name)
+		{
 			if (m_Events.TryGetValue(name, out var events))
 				foreach ((float delay, string method) in events)
 				{
@@ -100,9 +106,9 @@ namespace UnityEngine
 		}
 
 		public void ResetTrigger(string name) { m_Parameters[name] = false; }
-		public void SetBool(string name, bool value) { m_Parameters[name] = value; }
+		public void SetBool(string name, bool value) { m_Parameters[name] = value; if (value) Play(name); }
 		public bool GetBool(string name) { return m_Parameters.TryGetValue(name, out object v) && v is bool b && b; }
-		public void SetInteger(string name, int value) { m_Parameters[name] = value; }
+		public void SetInteger(string name, int value) { m_Parameters[name] = value; if (value != 0) Play(name); }
 		public int GetInteger(string name) { return m_Parameters.TryGetValue(name, out object v) && v is int i ? i : 0; }
 		public void SetFloat(string name, float value) { m_Parameters[name] = value; }
 		public float GetFloat(string name) { return m_Parameters.TryGetValue(name, out object v) && v is float f ? f : 0f; }

@@ -154,7 +154,7 @@ namespace UnityEngine
 
 		public static GameObject FindGameObjectWithTag(string tag)
 		{
-			foreach (GameObject go in Runtime.LiveObjects())
+			foreach (GameObject go in Runtime.Objects)
 				if (go.tag == tag && go.activeInHierarchy)
 					return go;
 			return null;

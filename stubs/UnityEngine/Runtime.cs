@@ -62,6 +62,9 @@ namespace UnityEngine
 		internal static readonly List<Exception> Exceptions = new List<Exception>();
 
 		internal static void Register(GameObject go) { s_Objects.Add(go); }
+
+		// The live objects, for look-ups that change nothing while they run.
+		internal static List<GameObject> Objects { get { return s_Objects; } }
 		internal static bool IsInScene(GameObject go) { return true; }
 
 		internal static void Unregister(GameObject go) { s_Objects.Remove(go); }
