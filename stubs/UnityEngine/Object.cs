@@ -12,6 +12,8 @@ namespace UnityEngine
 	public class Object
 	{
 		internal bool m_Destroyed;
+		private static int s_NextId;
+		internal readonly int m_Id = ++s_NextId;
 		private string m_Name = "";
 
 		public virtual string name { get { return m_Name; } set { m_Name = value; } }
@@ -101,6 +103,7 @@ namespace UnityEngine
 		{
 			component.m_GameObject = this;
 			m_Components.Add(component);
+			Runtime.Register(component);
 		}
 
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }

@@ -44,10 +44,12 @@ namespace UnityEngine
 			{
 				Vector3 half = LocalSize * 0.5f;
 				Vector3 min = new Vector3(float.MaxValue, float.MaxValue, float.MaxValue), max = -min;
+				Vector3 position = transform.position, scale = transform.lossyScale;
+				Quaternion rotation = transform.rotation;
 				for (int i = 0; i < 8; i++)
 				{
 					Vector3 corner = center + new Vector3((i & 1) == 0 ? -half.x : half.x, (i & 2) == 0 ? -half.y : half.y, (i & 4) == 0 ? -half.z : half.z);
-					Vector3 p = transform.TransformPoint(corner);
+					Vector3 p = position + rotation * new Vector3(corner.x * scale.x, corner.y * scale.y, corner.z * scale.z);
 					min = new Vector3(Mathf.Min(min.x, p.x), Mathf.Min(min.y, p.y), Mathf.Min(min.z, p.z));
 					max = new Vector3(Mathf.Max(max.x, p.x), Mathf.Max(max.y, p.y), Mathf.Max(max.z, p.z));
 				}
@@ -180,13 +182,8 @@ namespace UnityEngine
 
 		private static List<Collider> LiveColliders()
 		{
-			List<Collider> list = new List<Collider>();
-			foreach (GameObject go in Runtime.LiveObjects())
-				if (go.activeInHierarchy)
-					foreach (Component c in go.m_Components)
-						if (c is Collider collider && collider.Live)
-							list.Add(collider);
-			return list;
+			Runtime.Colliders.RemoveAll(c => c.m_Destroyed);
+			return Runtime.Colliders.FindAll(c => c.Live);
 		}
 
 		internal static void Step(float dt)
@@ -201,18 +198,24 @@ namespace UnityEngine
 								body.transform.rotation = Quaternion.Euler(body.angularVelocity.x * dt * Mathf.Rad2Deg, body.angularVelocity.y * dt * Mathf.Rad2Deg, body.angularVelocity.z * dt * Mathf.Rad2Deg) * body.transform.rotation;
 						}
 
+			// Sorted along x, each collider is paired only with those whose x ranges overlap its own.
 			List<Collider> colliders = LiveColliders();
 			Bounds[] bounds = new Bounds[colliders.Count];
 			Rigidbody[] bodies = new Rigidbody[colliders.Count];
 			for (int i = 0; i < colliders.Count; i++)
-			{
 				bounds[i] = colliders[i].bounds;
+			int[] order = new int[colliders.Count];
+			for (int i = 0; i < order.Length; i++)
+				order[i] = i;
+			System.Array.Sort(order, (p, q) => bounds[p].min.x.CompareTo(bounds[q].min.x));
+			colliders = new List<Collider>(System.Array.ConvertAll(order, i => colliders[i]));
+			bounds = System.Array.ConvertAll(order, i => bounds[i]);
+			for (int i = 0; i < colliders.Count; i++)
 				bodies[i] = colliders[i].attachedRigidbody;
-			}
 			HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
 			List<(Collider, Collider, bool)> entered = new List<(Collider, Collider, bool)>();
 			for (int i = 0; i < colliders.Count; i++)
-				for (int j = i + 1; j < colliders.Count; j++)
+				for (int j = i + 1; j < colliders.Count && bounds[j].min.x <= bounds[i].max.x; j++)
 				{
 					Rigidbody a = bodies[i], b = bodies[j];
 					if ((a == null && b == null) || (a != null && a == b) || !bounds[i].Intersects(bounds[j]))
@@ -220,9 +223,9 @@ namespace UnityEngine
 					bool trigger = colliders[i].isTrigger || colliders[j].isTrigger;
 					if (!trigger && !((a != null && !a.isKinematic) || (b != null && !b.isKinematic)))
 						continue;
-					(Collider, Collider) pair = (colliders[i], colliders[j]);
+					(Collider, Collider) pair = colliders[i].m_Id < colliders[j].m_Id ? (colliders[i], colliders[j]) : (colliders[j], colliders[i]);
 					touching.Add(pair);
-					entered.Add((colliders[i], colliders[j], trigger));
+					entered.Add((pair.Item1, pair.Item2, trigger));
 				}
 			HashSet<(Collider, Collider)> before = s_Touching;
 			s_Touching = touching;

@@ -63,6 +63,18 @@ namespace UnityEngine
 
 		internal static void Register(GameObject go) { s_Objects.Add(go); }
 
+		// Every MonoBehaviour and Collider made, in creation order; destroyed ones are dropped as they are met.
+		internal static readonly List<MonoBehaviour> Behaviours = new List<MonoBehaviour>();
+		internal static readonly List<Collider> Colliders = new List<Collider>();
+
+		internal static void Register(Component component)
+		{
+			if (component is MonoBehaviour b)
+				Behaviours.Add(b);
+			else if (component is Collider c)
+				Colliders.Add(c);
+		}
+
 		// The live objects, for look-ups that change nothing while they run.
 		internal static List<GameObject> Objects { get { return s_Objects; } }
 		internal static bool IsInScene(GameObject go) { return true; }
@@ -159,6 +171,7 @@ namespace UnityEngine
 			if (on && !b.m_On)
 			{
 				b.m_On = true;
+				s_StartsPending |= !b.m_Started;
 				Send(b, "OnEnable", null);
 			}
 			else if (!on && b.m_On)
@@ -183,21 +196,21 @@ namespace UnityEngine
 							UpdateState(b);
 		}
 
-		private static List<MonoBehaviour> Behaviours()
+		private static List<MonoBehaviour> Running()
 		{
-			List<MonoBehaviour> list = new List<MonoBehaviour>();
-			foreach (GameObject go in s_Objects)
-				if (!go.m_Destroyed)
-					foreach (Component c in go.m_Components)
-						if (c is MonoBehaviour b && b.m_On)
-							list.Add(b);
-			return list;
+			Behaviours.RemoveAll(b => b.m_Destroyed);
+			return Behaviours.FindAll(b => b.m_On);
 		}
+
+		private static bool s_StartsPending;
 
 		internal static void RunStarts()
 		{
+			if (!s_StartsPending)
+				return;
+			s_StartsPending = false;
 			List<MonoBehaviour> list;
-			while ((list = Behaviours().FindAll(b => !b.m_Started)).Count > 0)
+			while ((list = Running().FindAll(b => !b.m_Started)).Count > 0)
 				foreach (MonoBehaviour b in list)
 					if (b.m_On && !b.m_Started && !b.m_Destroyed)
 					{
@@ -208,7 +221,7 @@ namespace UnityEngine
 
 		internal static void Broadcast(string message)
 		{
-			foreach (MonoBehaviour b in Behaviours())
+			foreach (MonoBehaviour b in Running())
 				if (b.m_On && b.m_Started && !b.m_Destroyed)
 					Send(b, message, null);
 		}
@@ -537,6 +550,8 @@ namespace UnityEngine
 				if (go.transform.m_Parent == null && !go.m_Destroyed)
 					DestroyNow(go);
 			s_Objects.Clear();
+			Behaviours.Clear();
+			Colliders.Clear();
 			s_Coroutines.Clear();
 			s_Timers.Clear();
 			Scenes.Clear();
