@@ -1,4 +1,4 @@
-// Builds "ModeSelectScreen": the carousel of the characters and the heart packs, seen by the main
+// Builds "ModeSelectScreen": the carousel of the characters, heart packs and music item, seen by the main
 // camera, and the menu (hearts, description, buy, play, back, loading bar and text, gift boxes),
 // seen by the UI camera that MenuInput raycasts with on the UI layer.
 using System;
@@ -88,6 +88,8 @@ namespace Example
 				Model(carousel, character.Name, index++, character.HeartCost, false);
 			foreach (string[] pack in Program.HeartPacks) // the heart packs stand after the characters
 				Set(Model(carousel, pack[0], index++, 0, true).AddComponent<InAppPurchaseInfo>(), "ItemID", pack[1]).Name = pack[0];
+			// Then the music item, a link to the soundtrack (InAppPurchasing's IAPPrinolorMusic id).
+			Set(Model(carousel, "Soundtrack", index++, 0, true).AddComponent<InAppPurchaseInfo>(), "ItemID", "ArtistMusic").Name = "Soundtrack";
 			carousel.AddComponent<SetActiveCharacter>();
 			carousel.AddComponent<Characters>();
 		}

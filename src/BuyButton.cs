@@ -163,7 +163,7 @@ public class BuyButton : MonoBehaviour
 				InAppPurchasing.Instance.RestorePurchases();
 			}
 			
-			if (inAppID == InAppPurchasing.Instance.IAPMicahMusic)
+			if (inAppID == InAppPurchasing.Instance.IAPPrinolorMusic)
 			{
 
 				if(Blocker.instance!= null)
