@@ -163,7 +163,7 @@ public class BuyButton : MonoBehaviour
 				InAppPurchasing.Instance.RestorePurchases();
 			}
 			
-			if (inAppID == InAppPurchasing.Instance.IAPPrinolorMusic)
+			if (inAppID == InAppPurchasing.Instance.IAPMicahMusic)
 			{
 
 				if(Blocker.instance!= null)

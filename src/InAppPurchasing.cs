@@ -67,7 +67,6 @@ public class InAppPurchasing : MonoBehaviour
 	{
 		get { return iapMicahMusic; }
 	}
-	public string IAPPrinolorMusic { get { return IAPMicahMusic; } }
 	public bool HasProducts
 	{
 		get { return hasProducts; }
