@@ -136,7 +136,8 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
-		public float volume = 1f;
+		private float m_Volume = 1f;
+		public float volume { get { return m_Volume; } set { m_Volume = Mathf.Clamp01(value); } }
 		public float pitch = 1f;
 		public bool loop;
 		public bool mute;
