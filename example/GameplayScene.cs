@@ -43,7 +43,7 @@ namespace Example
 				case "Busy Bus": m.Objective = "Passengers"; m.Delivery = typeof(CitizenBus); break;
 				case "Cyclo Chimp": m.Objective = "Passengers"; m.Delivery = typeof(CitizenCyclo); m.Gas = false; m.Bananas = true; break;
 				case "Awkward Ambulance": m.Objective = "Patients"; m.Delivery = typeof(CitizenAmbulance); break;
-				case "Slick Skater": m.Objective = "Tricks"; m.Ramps = true; break;
+				case "Slick Skater": m.Objective = "Tricks"; m.Delivery = null; m.Ramps = true; break;
 				case "Persistent Police": m.Objective = "Robbers Caught"; m.Delivery = null; m.Quarry = "Robbers"; break;
 				case "Ravenous Rex":
 					m.Objective = "Chomps"; m.Delivery = null; m.Quarry = "Jeep"; m.Gas = false; m.Crash = 0.05f;
@@ -146,6 +146,8 @@ namespace Example
 			else if (player is RudeRhino)
 			{
 				player.Set("RhinoGrunt", Clip("Rhino Grunt"));
+				// The head-butt clip ends by delivering the rubble, which toggles the rampage.
+				EngineHost.AddAnimationEvent(animator, "HeadButt", 0.3f, "RubbleDelivered");
 				foreach (string leg in new[] { "FRLeg", "FLLeg", "RRLeg", "RLLeg" })
 					player.Set(leg, Make(leg, rider, new Vector3(leg[1] == 'R' ? 0.3f : -0.3f, 0.4f, leg[0] == 'F' ? 0.6f : -0.6f), typeof(MeshRenderer)).transform);
 			}

@@ -50,7 +50,7 @@ namespace Example
 			new Character("Persistent Police", 400, typeof(Player), false),
 			new Character("Reckless Robbers", 400, typeof(PlayerRobbers), true),
 			new Character("Ravenous Rex", 600, typeof(Player), false),
-			new Character("Jurassic Jeep", 600, typeof(CrazyCyclist), true),
+			new Character("Jurassic Jeep", 600, typeof(PlayerRobbers), true),
 			new Character("Slick Skater", 450, typeof(SlickSkater), false),
 			new Character("Wicked Wheelchair", 350, typeof(Player), false),
 			new Character("Horrified Human", 666, typeof(HorrifiedHuman), true),

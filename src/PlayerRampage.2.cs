@@ -44,14 +44,14 @@ public partial class PlayerRampage : Player
     {
         base.SetHasCrash(value);
 
-        // On gaining crash, the saved materials are put back and rampage state is reset. This
-        // needs myMaterials from an earlier Flash.
+        // On gaining crash, the materials saved by an earlier Flash (if any) are put back and
+        // rampage state is reset.
         if (value)
         {
             // Passing a new enumerator does not stop the coroutine already running, so it can
             // still put its materials back later.
             StopCoroutine(Flash());
-            for (int i = 0; i < myRenderers.Length; i++)
+            for (int i = 0; myMaterials != null && i < myRenderers.Length; i++)
             {
                 myRenderers[i].material = myMaterials[i];
             }
