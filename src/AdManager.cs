@@ -112,12 +112,11 @@ public class AdManager : MonoBehaviour
 
     public bool Show(System.Action handler)
     {
-        this.handler = handler;
-
         // Game-over screens add one each, so an interstitial is requested on every fourth; the
         // count restarts at 0 once it is requested.
         if (counter >= 4)
         {
+            this.handler = handler;
             counter = 0;
             MyAdsManager.Instance.ShowAds(eMyAdsTypes.INTERSTITIAL);
             return true;

@@ -188,7 +188,9 @@ public class Snapshots : MonoBehaviour
 		stream.Write(snapshot.snapshotData, 0, snapshot.snapshotData.Length);
 		stream.Position = 0;
 		
-		this.AndroidPlayerPrefs = formatter.Deserialize(stream) as Dictionary<string, object>;
+		// A first-time player's snapshot is empty: nothing to read, the local values stay.
+		if (stream.Length > 0)
+			this.AndroidPlayerPrefs = formatter.Deserialize(stream) as Dictionary<string, object>;
 
 		this.isSnapshotLoaded = true;
 

@@ -1,7 +1,8 @@
 // Stand-in for Prime31's Google Play Game Services plug-in (PlayGameServices, GPGManager and the
 // GPG records). A local player is signed in; the leaderboards and achievements are the ones the host
 // adds; submitted scores (the best per leaderboard), unlocked achievements and saved snapshots
-// are kept in memory and handed back through GPGManager's events.
+// are kept in memory and handed back through GPGManager's events (loading a snapshot never saved
+// hands back an empty one).
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -158,6 +159,12 @@ namespace Prime31
 			GPGManager.RaiseReloadDataForKeySucceeded("achievements");
 		}
 
+		public static void signOut()
+		{
+			signedIn = false;
+			Debug.Log("PlayGameServices: signed out");
+		}
+
 		public static bool isSignedIn()
 		{
 			return signedIn;
@@ -258,7 +265,8 @@ namespace Prime31
 			if (!signedIn)
 				GPGManager.RaiseLoadSnapshotFailed("not signed in");
 			else if (!snapshots.TryGetValue(snapshotName, out kept))
-				GPGManager.RaiseLoadSnapshotFailed("no snapshot named " + snapshotName);
+				// Like the service opening a snapshot that is not there yet: a new, empty one.
+				GPGManager.RaiseLoadSnapshotSucceeded(new GPGSnapshot { metadata = new GPGSnapshotMetadata { name = snapshotName }, snapshotData = new byte[0] });
 			else
 				GPGManager.RaiseLoadSnapshotSucceeded(new GPGSnapshot
 				{

@@ -278,6 +278,8 @@ namespace UnityEngine
 		{
 			if (routine == null)
 				return null;
+			if (Object.IsNull(owner))
+				throw new NullReferenceException("The object of type '" + owner.GetType().Name + "' has been destroyed but you are still trying to access it.");
 			if (!owner.m_GameObject.activeInHierarchy)
 			{
 				Debug.LogWarning("Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!");
