@@ -13,6 +13,14 @@ namespace Tests
 {
 	public class ServiceTests : GameTest
 	{
+		// A short touch toward the target (or a wait when the rider's heading already meets it).
+		static void SteerFor(Component target, float miss, string seconds)
+		{
+			Transform rider = Find<Player>().transform;
+			float dx = target == null ? 0f : target.transform.position.x - rider.position.x - rider.forward.x / rider.forward.z * (target.transform.position.z - rider.position.z);
+			Do(dx < -miss ? "touch left " + seconds : dx > miss ? "touch right " + seconds : "wait " + seconds);
+		}
+
 		// Steers toward the nearest drop-off box ahead, a short touch at a time, until a delivery.
 		static void DeliverOnce()
 		{
@@ -23,10 +31,38 @@ namespace Tests
 				foreach (DestinationBox box in Find<ObjectPools>().GetComponentsInChildren<DestinationBox>())
 					if (box.transform.position.z > rider.position.z && (target == null || box.transform.position.z < target.transform.position.z))
 						target = box;
-				// Where the rider's heading meets the tank's row, against where the tank is.
-				float dx = target == null ? 0f : target.transform.position.x - rider.position.x - rider.forward.x / rider.forward.z * (target.transform.position.z - rider.position.z);
-				Do(dx < -0.5f ? "touch left 0.1" : dx > 0.5f ? "touch right 0.1" : "wait 0.1");
+				SteerFor(target, 0.5f, "0.1");
 			}
+		}
+
+		// Runs dry rolling into fuel: steers for a tank the rider (10 units a second) reaches within
+		// the 5 units it rolls once out of energy, or, when low, takes a tank that comes too soon;
+		// until another life. Whether the screen was grey on the way.
+		static bool RollIntoFuelAfterRunningDry()
+		{
+			EnergyBar bar = Find<EnergyBar>();
+			bool revived = false, grey = false;
+			EnergyBar.DefaultAction life = () => revived = true;
+			EnergyBar.OnAnotherLife += life;
+			GasTank target = null;
+			for (int i = 0; i < 1500 && !revived && !GameOverShown; i++)
+			{
+				Transform rider = Find<Player>().transform;
+				float energy = bar.transform.localScale.x;
+				if (target != null && (!target.gameObject.activeInHierarchy || target.transform.position.z < rider.position.z))
+					target = null;
+				foreach (GasTank tank in Find<ObjectPools>().GetComponentsInChildren<GasTank>())
+				{
+					float ahead = tank.transform.position.z - rider.position.z, past = ahead - energy / bar.DecayRate * 10f;
+					if ((past > 0.3f && past < 4.5f) || (target == null && energy < 0.3f && past < 0.3f && ahead > 12f))
+						target = tank;
+				}
+				SteerFor(target, 0.2f, "0.05");
+				grey |= Camera.main.GetComponent<Grayscale>().enabled;
+			}
+			EnergyBar.OnAnotherLife -= life;
+			Assert.True(revived);
+			return grey;
 		}
 
 		static bool GameOverShown { get { return GameObject.Find("RestartButton") != null; } }
@@ -258,6 +294,13 @@ namespace Tests
 				Do("wait 2");
 				Assert.Equal(6f, main.orthographicSize);
 
+				// Grey when the energy runs out; colour again and zooming out on another life.
+				Assert.True(RollIntoFuelAfterRunningDry());
+				float zoom = main.orthographicSize;
+				Do("wait 0.2");
+				Assert.False(grey.enabled);
+				Assert.True(main.orthographicSize > zoom);
+
 				for (int i = 0; i < 60 && !GameOverShown; i++)
 					Do("touch left 0.5");
 				Assert.True(grey.enabled);
@@ -269,6 +312,7 @@ namespace Tests
 				Screen.height = 1920;
 			}
 		}
+
 
 	}
 }
