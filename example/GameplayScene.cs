@@ -393,6 +393,8 @@ namespace Example
 
 		// ---- prefabs ----
 
+		// A walker; Ramp (the game's script that turns a thing off once the camera is 20 units past
+		// it) hands it back to its pool, standing in for its fall off a recycled block.
 		static GameObject Walker(Type type, int mask)
 		{
 			GameObject walker = Make(type.Name, null, Vector3.zero, type, typeof(Rigidbody), typeof(MeshFilter), typeof(MeshRenderer), typeof(Ramp));
@@ -723,7 +725,8 @@ namespace Example
 			makeItRain.GetComponent<MakeItRain>().Set("Background", background).Set("HeartCounter", total).Set("TapText", tapText)
 				.Set("Icon", Make("Icon", makeItRain, new Vector3(-0.4f, 0f, -0.1f), typeof(MeshRenderer)))
 				.Set("RainingHeartParticles", Make("RainingHearts", makeItRain, Vector3.zero, typeof(ParticleSystem)).GetComponent<ParticleSystem>());
-			Make("Screenshot", over, new Vector3(-5f, -10f, -0.2f), typeof(MeshRenderer), typeof(CaptureScreenshot)).GetComponent<CaptureScreenshot>().Set("MainMenu", over.transform);
+			// The screenshot waits below the screen, awake to catch the crash, and moves into the game-over menu when it comes in.
+			Make("Screenshot", ui, new Vector3(-5f, -10f, 9.8f), typeof(MeshRenderer), typeof(CaptureScreenshot)).GetComponent<CaptureScreenshot>().Set("MainMenu", over.transform);
 			Button(over, "GameOverLeaderboardsButton", -1.2f, -1.5f, typeof(LeaderboardsButton));
 			Button(over, "GameOverAchievementsButton", 1.2f, -1.5f, typeof(AchievementsButton));
 			GameObject share = Button(over, "ShareButton", 1.2f, 0.2f, typeof(ShareButton));
