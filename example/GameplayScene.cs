@@ -284,7 +284,8 @@ namespace Example
 
 			GameObject[] walkers = System.Array.ConvertAll(mode.Walkers, type => Walker(type, citizenMask));
 			Pool(root, "walkingCitizenPool", 10, walkers);
-			Pool(root, "deliveryCitizenPool", mode.Delivery != null ? 72 : 1, DeliveryCitizen(mode.Delivery ?? typeof(CitizenDelivery)));
+			// Sixteen drop-off spots a block, and a recycled block's citizens not yet passed are still out.
+			Pool(root, "deliveryCitizenPool", mode.Delivery != null ? 80 : 1, DeliveryCitizen(mode.Delivery ?? typeof(CitizenDelivery)));
 			Pool(root, "destinationBoxLeft", 3, mode.Tombstones ? Prop("Tombstone", 1f) : BoxPrefab("DestinationBoxLeft"));
 			Pool(root, "destinationBoxRight", 3, BoxPrefab("DestinationBoxRight"));
 			Pool(root, "scooterPool", 4, ScooterPrefab(mode.ScooterType));

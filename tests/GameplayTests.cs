@@ -118,7 +118,7 @@ namespace Tests
 			Assert.True(PlayGameServices.IsAchievementUnlocked("Five Deliveries"));
 			Assert.False(PlayGameServices.IsAchievementUnlocked("Ten Deliveries"));
 			Do("wait 2");
-			Assert.True(Heart.TotalHearts >= 4, "the delivery citizens' hearts: " + Heart.TotalHearts);
+			Assert.Equal(5, Heart.TotalHearts);
 			Assert.Equal(Heart.TotalHearts.ToString(), Shown("ScoreDisplay"));
 		}
 
