@@ -106,9 +106,10 @@ namespace Tests
 				{
 					// Eased onto the drop-off box while the goods change hands, then on again.
 					Do("wait 1");
+					float at = Rider.transform.position.z;
 					onBox = Mathf.Abs(Mathf.Abs(Rider.transform.position.x) - 3.85f) < 0.01f;
 					Do("wait 1.5");
-					Assert.True(Rider.transform.position.z > Find<DestinationBoxSpawner>().transform.position.z - 40f);
+					Assert.True(Rider.transform.position.z > at + 5f, "the ride goes on");
 				}
 			}
 			Assert.True(onBox, "the rider settles on the box");
