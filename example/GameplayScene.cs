@@ -286,7 +286,8 @@ namespace Example
 
 			GameObject[] walkers = System.Array.ConvertAll(mode.Walkers, type => Walker(type, citizenMask));
 			Pool(root, "walkingCitizenPool", 10, walkers);
-			Pool(root, "deliveryCitizenPool", mode.Delivery != null ? 72 : 1, DeliveryCitizen(mode.Delivery ?? typeof(CitizenDelivery)));
+			// Sixteen drop-off spots a block, and a recycled block's citizens not yet passed are still out.
+			Pool(root, "deliveryCitizenPool", mode.Delivery != null ? 80 : 1, DeliveryCitizen(mode.Delivery ?? typeof(CitizenDelivery)));
 			Pool(root, "destinationBoxLeft", 3, mode.Tombstones ? Prop("Tombstone", 1f) : BoxPrefab("DestinationBoxLeft"));
 			Pool(root, "destinationBoxRight", 3, BoxPrefab("DestinationBoxRight"));
 			Pool(root, "scooterPool", 4, ScooterPrefab(mode.ScooterType));
@@ -395,6 +396,8 @@ namespace Example
 
 		// ---- prefabs ----
 
+		// A walker; Ramp (the game's script that turns a thing off once the camera is 20 units past
+		// it) hands it back to its pool, standing in for its fall off a recycled block.
 		static GameObject Walker(Type type, int mask)
 		{
 			GameObject walker = Make(type.Name, null, Vector3.zero, type, typeof(Rigidbody), typeof(MeshFilter), typeof(MeshRenderer), typeof(Ramp));
@@ -725,7 +728,8 @@ namespace Example
 			makeItRain.GetComponent<MakeItRain>().Set("Background", background).Set("HeartCounter", total).Set("TapText", tapText)
 				.Set("Icon", Make("Icon", makeItRain, new Vector3(-0.4f, 0f, -0.1f), typeof(MeshRenderer)))
 				.Set("RainingHeartParticles", Make("RainingHearts", makeItRain, Vector3.zero, typeof(ParticleSystem)).GetComponent<ParticleSystem>());
-			Make("Screenshot", over, new Vector3(-5f, -10f, -0.2f), typeof(MeshRenderer), typeof(CaptureScreenshot)).GetComponent<CaptureScreenshot>().Set("MainMenu", over.transform);
+			// The screenshot waits below the screen, awake to catch the crash, and moves into the game-over menu when it comes in.
+			Make("Screenshot", ui, new Vector3(-5f, -10f, 9.8f), typeof(MeshRenderer), typeof(CaptureScreenshot)).GetComponent<CaptureScreenshot>().Set("MainMenu", over.transform);
 			Button(over, "GameOverLeaderboardsButton", -1.2f, -1.5f, typeof(LeaderboardsButton));
 			Button(over, "GameOverAchievementsButton", 1.2f, -1.5f, typeof(AchievementsButton));
 			GameObject share = Button(over, "ShareButton", 1.2f, 0.2f, typeof(ShareButton));
