@@ -35,34 +35,32 @@ namespace Tests
 			}
 		}
 
-		// Runs dry rolling into fuel: steers for a tank the rider (10 units a second) reaches within
-		// the 5 units it rolls once out of energy, or, when low, takes a tank that comes too soon;
-		// until another life. Whether the screen was grey on the way.
+		// Runs dry, then a fuel tank from the pool stands in the rolling rider's way: another life.
+		// Whether the screen was grey on the way.
 		static bool RollIntoFuelAfterRunningDry()
 		{
 			EnergyBar bar = Find<EnergyBar>();
-			bool revived = false, grey = false;
+			bool revived = false;
 			EnergyBar.DefaultAction life = () => revived = true;
 			EnergyBar.OnAnotherLife += life;
-			GasTank target = null;
-			for (int i = 0; i < 1500 && !revived && !GameOverShown; i++)
-			{
-				Transform rider = Find<Player>().transform;
-				float energy = bar.transform.localScale.x;
-				if (target != null && (!target.gameObject.activeInHierarchy || target.transform.position.z < rider.position.z))
-					target = null;
-				foreach (GasTank tank in Find<ObjectPools>().GetComponentsInChildren<GasTank>())
-				{
-					float ahead = tank.transform.position.z - rider.position.z, past = ahead - energy / bar.DecayRate * 10f;
-					if ((past > 0.3f && past < 4.5f) || (target == null && energy < 0.3f && past < 0.3f && ahead > 12f))
-						target = tank;
-				}
-				SteerFor(target, 0.2f, "0.05");
-				grey |= Camera.main.GetComponent<Grayscale>().enabled;
-			}
+			Build.Set(bar, "energy", new Vector3(0.001f, 1f, 1f));
+			Do("wait 0.3");
+			bool grey = Camera.main.GetComponent<Grayscale>().enabled;
+			Transform rider = Find<Player>().transform;
+			GameObject tank = ObjectPools.CurrentObjectPool.EnergyPool.GetPooledObject();
+			tank.transform.position = rider.position + rider.forward * 1.5f;
+			tank.SetActive(true);
+			for (int i = 0; i < 40 && !revived; i++)
+				Do("wait 0.05");
 			EnergyBar.OnAnotherLife -= life;
 			Assert.True(revived);
 			return grey;
+		}
+
+		static void WaitForGameOver()
+		{
+			for (int i = 0; i < 90 && !GameOverShown; i++)
+				Do("wait 1");
 		}
 
 		static bool GameOverShown { get { return GameObject.Find("RestartButton") != null; } }
@@ -130,7 +128,8 @@ namespace Tests
 		{
 			P31Prefs.SetString("CurrentCharacter", "Grumpy Goat");
 			Launch();
-			Do("tap InstructionButton", "wait 30");
+			Do("tap InstructionButton");
+			WaitForGameOver();
 			Assert.True(GameOverShown);
 			Assert.Equal((long)(CurrentDistance.Instance.Distance * 100), PlayGameServices.KeptScore("Grumpy Goat"));
 			Assert.True(PlayGameServices.KeptScore("Grumpy Goat") > 0);
@@ -160,7 +159,8 @@ namespace Tests
 			Assert.Equal("Busy Bus", Scene);
 
 			// A game over saves what is kept here, newer than the cloud's.
-			Do("tap InstructionButton", "wait 20");
+			Do("tap InstructionButton");
+			WaitForGameOver();
 			Dictionary<string, object> cloud = Cloud();
 			Assert.True(long.Parse((string)cloud["LastModifiedTimestamp"]) > 2000);
 			Assert.Equal(PlayerPrefs.GetString("LastModifiedTimestamp"), cloud["LastModifiedTimestamp"]);
@@ -184,7 +184,8 @@ namespace Tests
 			P31Prefs.SetInt("TotalHearts", 40);
 			Launch();
 			Assert.Null(PlayGameServices.KeptSnapshotData("GameSave"));
-			Do("tap InstructionButton", "wait 20");
+			Do("tap InstructionButton");
+			WaitForGameOver();
 			Assert.Equal(40, Cloud()["TotalHearts"]);
 			Assert.Equal("Delivery Dude", Cloud()["CurrentCharacter"]);
 		}
@@ -215,9 +216,15 @@ namespace Tests
 			int rains = 0;
 			MakeItRain.OnMakeItRain += () => rains++;
 
-			Do("tap InstructionButton", "wait 18");
+			Do("tap InstructionButton");
+			WaitForGameOver();
 			for (int gameOver = 1; gameOver < 4; gameOver++)
-				Do("tap RestartButton", "wait 18");
+			{
+				// No best to beat, so the fourth run is sure to offer Make It Rain.
+				P31Prefs.SetInt("Delivery Dude", 0);
+				Do("tap RestartButton");
+				WaitForGameOver();
+			}
 			Assert.Equal(0, ads);
 
 			// The fourth game over: a rewarded video rains hearts once, then restarting shows an interstitial.
@@ -230,7 +237,10 @@ namespace Tests
 			Assert.True(Music > 0f);
 			Assert.True(SoundHeard());
 
-			Do("wait 18", "tap RestartButton", "wait 1");
+			WaitForGameOver();
+			Do("tap RestartButton", "wait 1");
+			Assert.Equal("Delivery Dude", Scene);
+			Assert.False(GameOverShown);
 			Assert.Equal(2, ads);
 			Assert.Equal(1, rains);
 		}
@@ -240,7 +250,11 @@ namespace Tests
 		{
 			P31Prefs.SetInt("TotalHearts", 500);
 			Launch();
-			Do("tap InstructionButton", "wait 18", "tap RestartButton", "wait 18", "tap GameOverShoppingButton", "swipe left");
+			Do("tap InstructionButton");
+			WaitForGameOver();
+			Do("tap RestartButton");
+			WaitForGameOver();
+			Do("tap GameOverShoppingButton", "swipe left");
 
 			// Gamer Girl unlocks only for a video watched to the end.
 			MyAdsManager.RewardedVideoResult = false;

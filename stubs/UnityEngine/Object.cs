@@ -12,7 +12,7 @@ namespace UnityEngine
 	public class Object
 	{
 		internal bool m_Destroyed;
-		private static int s_NextId;
+		internal static int s_NextId;
 		internal readonly int m_Id = ++s_NextId;
 		private string m_Name = "";
 
@@ -31,7 +31,7 @@ namespace UnityEngine
 		public static bool operator !=(Object a, Object b) { return !(a == b); }
 		public static implicit operator bool(Object o) { return !IsNull(o); }
 		public override bool Equals(object other) { return other is Object o ? this == o : (other == null && IsNull(this)); }
-		public override int GetHashCode() { return base.GetHashCode(); }
+		public override int GetHashCode() { return m_Id; }
 		public override string ToString() { return name + " (" + GetType().Name + ")"; }
 
 		public static void Destroy(Object obj) { Destroy(obj, 0f); }

@@ -552,6 +552,7 @@ namespace UnityEngine
 				if (go.transform.m_Parent == null && !go.m_Destroyed)
 					DestroyNow(go);
 			s_Objects.Clear();
+			Object.s_NextId = 0;
 			Behaviours.Clear();
 			Colliders.Clear();
 			s_Coroutines.Clear();
