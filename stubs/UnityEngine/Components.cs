@@ -142,25 +142,21 @@ namespace UnityEngine
 		public bool loop;
 		public bool mute;
 		public bool playOnAwake = true;
-		private bool m_Playing, m_Paused;
+		private bool m_Playing;
 		private float m_StartedAt;
 
 		public bool isPlaying
 		{
-			get { return m_Playing && !m_Paused && (loop || clip == null || Time.realtimeSinceStartup - m_StartedAt < clip.length / Mathf.Max(Mathf.Abs(pitch), 0.01f)); }
+			get { return m_Playing && (loop || clip == null || Time.realtimeSinceStartup - m_StartedAt < clip.length / Mathf.Max(Mathf.Abs(pitch), 0.01f)); }
 		}
 
 		public void Play()
 		{
 			m_Playing = true;
-			m_Paused = false;
 			m_StartedAt = Time.realtimeSinceStartup;
 		}
 
-		public void PlayOneShot(AudioClip clip) { m_Playing = true; m_StartedAt = Time.realtimeSinceStartup; }
 		public void Stop() { m_Playing = false; }
-		public void Pause() { m_Paused = true; }
-		public void UnPause() { m_Paused = false; }
 	}
 
 	public class AudioListener : Behaviour
@@ -185,8 +181,6 @@ namespace UnityEngine
 				m_Properties[p.Key] = p.Value;
 		}
 
-		public void SetColor(string name, Color value) { m_Properties[name] = value; }
-		public Color GetColor(string name) { return m_Properties.TryGetValue(name, out object v) ? (Color)v : color; }
 		public void SetFloat(string name, float value) { m_Properties[name] = value; }
 		public float GetFloat(string name) { return m_Properties.TryGetValue(name, out object v) ? (float)v : 0f; }
 	}
@@ -221,10 +215,6 @@ namespace UnityEngine
 	}
 
 	public class MeshRenderer : Renderer { }
-	public class SkinnedMeshRenderer : Renderer { public Mesh sharedMesh; }
-	public class LineRenderer : Renderer { }
-	public class TrailRenderer : Renderer { }
-	public class SpriteRenderer : Renderer { public Color color = new Color(1f, 1f, 1f, 1f); }
 
 	public class Mesh : Object
 	{
@@ -245,12 +235,10 @@ namespace UnityEngine
 
 	public enum FilterMode { Point, Bilinear, Trilinear }
 	public enum TextureWrapMode { Repeat, Clamp }
-	public enum TextureFormat { RGB24 = 3, RGBA32 = 4 }
 
 	public class Texture2D : Texture
 	{
 		public Texture2D(int width, int height) { this.width = width; this.height = height; }
-		public Texture2D(int width, int height, TextureFormat format, bool mipChain) : this(width, height) { }
 		public FilterMode filterMode;
 		public void ReadPixels(Rect source, int destX, int destY, bool recalculateMipMaps) { }
 		public void Apply() { }
@@ -268,23 +256,15 @@ namespace UnityEngine
 		public static Material skybox = new Material();
 	}
 
-	public class Light : Behaviour
-	{
-		public Color color = new Color(1f, 1f, 1f, 1f);
-		public float intensity = 1f;
-	}
-
 	public class ParticleSystem : Component
 	{
 		public Color startColor = new Color(1f, 1f, 1f, 1f);
 		public float duration = 1f;
 		public bool isPlaying { get; private set; }
-		public int emitted { get; private set; }
 
 		public void Play() { isPlaying = true; }
 		public void Stop() { isPlaying = false; }
 		public void Clear() { }
-		public void Emit(int count) { emitted += count; }
 	}
 
 	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
@@ -306,5 +286,4 @@ namespace UnityEngine
 		public static void Label(Rect position, string text, GUIStyle style) { }
 	}
 
-	public class Font : Object { }
 }

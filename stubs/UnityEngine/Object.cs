@@ -36,7 +36,6 @@ namespace UnityEngine
 
 		public static void Destroy(Object obj) { Destroy(obj, 0f); }
 		public static void Destroy(Object obj, float t) { if (!IsNull(obj)) Runtime.ScheduleDestroy(obj, t); }
-		public static void DestroyImmediate(Object obj) { if (!IsNull(obj)) Runtime.DestroyNow(obj); }
 
 		public static void DontDestroyOnLoad(Object target)
 		{
@@ -283,16 +282,13 @@ namespace UnityEngine
 
 		public void Invoke(string methodName, float time) { Runtime.Invoke(this, methodName, time, -1f); }
 		public void InvokeRepeating(string methodName, float time, float repeatRate) { Runtime.Invoke(this, methodName, time, repeatRate); }
-		public void CancelInvoke() { Runtime.CancelInvoke(this, null); }
-		public void CancelInvoke(string methodName) { Runtime.CancelInvoke(this, methodName); }
-		public bool IsInvoking(string methodName) { return Runtime.IsInvoking(this, methodName); }
 
 		public static void print(object message) { Debug.Log(message); }
 	}
 
 	public enum Space { World, Self }
 
-	public class Transform : Component, IEnumerable
+	public class Transform : Component
 	{
 		internal Transform m_Parent;
 		internal readonly List<Transform> m_Children = new List<Transform>();
@@ -315,7 +311,6 @@ namespace UnityEngine
 
 		public int childCount { get { return m_Children.Count; } }
 		public Transform GetChild(int index) { return m_Children[index]; }
-		public IEnumerator GetEnumerator() { return m_Children.ToArray().GetEnumerator(); }
 
 		public Transform Find(string name)
 		{
@@ -380,12 +375,6 @@ namespace UnityEngine
 			Vector3 scale = lossyScale;
 			return new Vector3(Div(local.x, scale.x), Div(local.y, scale.y), Div(local.z, scale.z));
 		}
-
-		public Vector3 TransformDirection(Vector3 direction) { return rotation * direction; }
-		public Vector3 InverseTransformDirection(Vector3 direction) { return Quaternion.Inverse(rotation) * direction; }
-
-		public void Translate(Vector3 translation) { Translate(translation, Space.Self); }
-		public void Translate(Vector3 translation, Space relativeTo) { position += relativeTo == Space.Self ? rotation * translation : translation; }
 
 		public void Rotate(Vector3 eulers) { Rotate(eulers, Space.Self); }
 		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z), Space.Self); }

@@ -72,15 +72,6 @@ namespace UnityEngine
 		internal override Vector3 LocalSize { get { return new Vector3(radius * 2f, radius * 2f, radius * 2f); } }
 	}
 
-	public class CapsuleCollider : Collider
-	{
-		public float radius = 0.5f;
-		public float height = 2f;
-		internal override Vector3 LocalSize { get { return new Vector3(radius * 2f, height, radius * 2f); } }
-	}
-
-	public class MeshCollider : Collider { }
-
 	public class Rigidbody : Component
 	{
 		public Vector3 velocity = Vector3.zero;
@@ -133,7 +124,6 @@ namespace UnityEngine
 		}
 
 		public void MovePosition(Vector3 position) { transform.position = position; }
-		public void MoveRotation(Quaternion rotation) { transform.rotation = rotation; }
 	}
 
 	public class CharacterJoint : Component

@@ -400,11 +400,6 @@ namespace UnityEngine
 			s_Timers.RemoveAll(t => t.Owner == (object)owner && t.Tag != null && (method == null || t.Tag == method));
 		}
 
-		internal static bool IsInvoking(MonoBehaviour owner, string method)
-		{
-			return s_Timers.Exists(t => t.Owner == (object)owner && t.Tag == method);
-		}
-
 		internal static void RunTimers()
 		{
 			foreach (Timer t in s_Timers.ToArray())
@@ -521,7 +516,6 @@ namespace UnityEngine
 				{
 					s_FixedAccumulator -= Time.fixedDeltaTime;
 					Time.deltaTime = Time.fixedDeltaTime;
-					Time.fixedTime += Time.fixedDeltaTime;
 					RunStarts();
 					Broadcast("FixedUpdate");
 					Physics.Step(Time.fixedDeltaTime);

@@ -63,14 +63,13 @@ namespace UnityEngine
 		public static float smoothDeltaTime { get; internal set; }
 		public static float timeScale { get; set; } = 1f;
 		public static float time { get; internal set; }
-		public static float fixedTime { get; internal set; }
 		public static float unscaledTime { get; internal set; }
 		public static float realtimeSinceStartup { get; internal set; }
 		public static int frameCount { get; internal set; }
 
 		internal static void Reset()
 		{
-			deltaTime = unscaledDeltaTime = smoothDeltaTime = time = fixedTime = unscaledTime = realtimeSinceStartup = 0f;
+			deltaTime = unscaledDeltaTime = smoothDeltaTime = time = unscaledTime = realtimeSinceStartup = 0f;
 			fixedDeltaTime = 0.02f;
 			timeScale = 1f;
 			frameCount = 0;
@@ -106,13 +105,11 @@ namespace UnityEngine
 
 		public static Touch[] touches { get { return (Touch[])s_Touches.Clone(); } }
 		public static int touchCount { get { return s_Touches.Length; } }
-		public static Touch GetTouch(int index) { return s_Touches[index]; }
 		public static Vector3 mousePosition { get; internal set; }
 
 		public static bool GetKey(KeyCode key) { return s_Held.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return s_Down.Contains(key); }
 		public static bool GetKeyUp(KeyCode key) { return s_Up.Contains(key); }
-		public static bool GetMouseButton(int button) { return button == 0 && s_Mouse; }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && s_MouseDown; }
 		public static bool GetMouseButtonUp(int button) { return button == 0 && s_MouseUp; }
 
@@ -182,21 +179,6 @@ namespace UnityEngine
 		public static void SetInt(string key, int value) { Put("i:", key, value.ToString(CultureInfo.InvariantCulture)); }
 		public static void SetFloat(string key, float value) { Put("f:", key, value.ToString("R", CultureInfo.InvariantCulture)); }
 		public static void SetString(string key, string value) { Put("s:", key, value); }
-		public static bool HasKey(string key) { return s_Values.ContainsKey("i:" + key) || s_Values.ContainsKey("f:" + key) || s_Values.ContainsKey("s:" + key); }
-
-		public static void DeleteKey(string key)
-		{
-			s_Values.Remove("i:" + key);
-			s_Values.Remove("f:" + key);
-			s_Values.Remove("s:" + key);
-			Save();
-		}
-
-		public static void DeleteAll()
-		{
-			s_Values.Clear();
-			Save();
-		}
 
 		// Unity keeps one value a key: setting it under another type replaces it.
 		private static void Put(string type, string key, string value)
@@ -279,7 +261,6 @@ namespace UnityEngine
 		public static void DrawLine(Vector3 start, Vector3 end) { }
 		public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
 		public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }
-		public static void DrawRay(Vector3 start, Vector3 dir) { }
 	}
 
 	// Stand-in only: the host's side of the engine (what Unity's player does for a game).
