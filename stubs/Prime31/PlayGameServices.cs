@@ -170,16 +170,6 @@ namespace Prime31
 			return signedIn;
 		}
 
-		public static void reloadDataForKey(string key)
-		{
-			if (!signedIn)
-			{
-				Debug.Log("PlayGameServices: not signed in, " + key + " not reloaded");
-				return;
-			}
-			GPGManager.RaiseReloadDataForKeySucceeded(key);
-		}
-
 		public static List<GPGLeaderboardMetadata> getAllLeaderboardMetadata()
 		{
 			return leaderboards.ConvertAll(l => new GPGLeaderboardMetadata { leaderboardId = l.leaderboardId, title = l.title });
