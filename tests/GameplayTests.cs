@@ -185,6 +185,29 @@ namespace Tests
 			Assert.Equal(hearts.ToString(), Shown("TotalHearts"));
 		}
 
+		// The thirty-first heart merges the line into the first: it doubles, carries the counter,
+		// and the others go; hearts after it only float up and go.
+		[Fact]
+		public void TheThirtyFirstHeartMergesTheLine()
+		{
+			Launch();
+			Do("tap InstructionButton", "wait 2");
+			Heart first = null;
+			for (int i = 0; i < 32; i++)
+			{
+				GameObject heart = ObjectPools.CurrentObjectPool.HeartPool.GetPooledObject();
+				heart.transform.position = Rider.transform.position + Vector3.up;
+				heart.SetActive(true);
+				first = first ?? heart.GetComponent<Heart>();
+				Do("wait 0.1");
+			}
+			Do("wait 5");
+			Assert.Equal(32, Heart.TotalHearts);
+			Assert.Equal(2f, first.transform.localScale.x, 2);
+			Assert.Equal(first.transform, GameObject.Find("ScoreDisplay").transform.parent);
+			Assert.Equal(new[] { first }, GameObject.Find("heartPool").GetComponentsInChildren<Heart>());
+		}
+
 		[Fact]
 		public void TheTownIsRecycledAheadOfTheRider()
 		{
