@@ -94,7 +94,7 @@ namespace UnityEngine
 				for (Transform t = m_Transform; t != null; t = t.parent)
 					if (!t.gameObject.m_ActiveSelf || t.gameObject.m_IsAsset || t.gameObject.m_Destroyed)
 						return false;
-				return Runtime.IsInScene(this);
+				return true;
 			}
 		}
 

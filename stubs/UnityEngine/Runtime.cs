@@ -77,9 +77,6 @@ namespace UnityEngine
 
 		// The live objects, for look-ups that change nothing while they run.
 		internal static List<GameObject> Objects { get { return s_Objects; } }
-		internal static bool IsInScene(GameObject go) { return true; }
-
-		internal static void Unregister(GameObject go) { s_Objects.Remove(go); }
 
 		internal static List<GameObject> LiveObjects()
 		{
