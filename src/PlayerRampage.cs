@@ -46,6 +46,7 @@ public partial class PlayerRampage : Player
         base.OnEnable();
 
         EnergyBar.OnEnergyDepleted += StandStill;
+        EnergyBar.OnAnotherLife += RideOn;
         CitizenMovement.OnCrash += OnCrashAttack;
         Scooter.OnCrash += OnCrashAttack;
         SidewalkAccessory.OnCrash += OnCrashAttack;
@@ -63,6 +64,7 @@ public partial class PlayerRampage : Player
         base.OnDisable();
 
         EnergyBar.OnEnergyDepleted -= StandStill;
+        EnergyBar.OnAnotherLife -= RideOn;
         CitizenMovement.OnCrash -= OnCrashAttack;
         Scooter.OnCrash -= OnCrashAttack;
         SidewalkAccessory.OnCrash -= OnCrashAttack;
@@ -74,6 +76,11 @@ public partial class PlayerRampage : Player
 
         // This should revert the animation back to actual Animation State
         myAnimator.speed = 1;
+    }
+
+    void RideOn()
+    {
+        isStandStill = false;
     }
 
     protected virtual void OnCrashAttack()

@@ -107,6 +107,16 @@ namespace Tests
 			Assert.True(bashed, "a crash shows the goat's bash");
 			Assert.True((float)Build.Get(goat, "DrivingSpeed") > 10f, "each crash speeds the goat up");
 
+			EnergyBar bar = goat.GetComponentsInChildren<EnergyBar>(true)[0];
+			Build.Set(bar, "energy", new Vector3(-0.1f, 1f, 1f));
+			bar.SendMessage("CheckIfDepleted");
+			Do("wait 0.5");
+			bar.SendMessage("IncreaseEnergy");
+			float nextHeart = (float)Build.Get(goat, "distanceToHeart");
+			for (int i = 0; i < 100 && (float)Build.Get(goat, "distanceToHeart") == nextHeart; i++)
+				Do("wait 0.1");
+			Assert.True((float)Build.Get(goat, "distanceToHeart") > nextHeart, "after another life the goat drops its next heart");
+
 			RideToGameOver();
 			Assert.Equal(0f, goat.transform.position.y);                // crashes never wreck a rampaging rider
 			Assert.True(PlayerPrefs.GetInt("TotalHearts", 0) >= 4, "a heart every 31.2 m");
