@@ -137,6 +137,9 @@ public class Characters : MonoBehaviour
 		if (hit.transform.GetComponentInParent<CharacterModel>() != selected)
 			return;
 
+		// A gift may have unlocked the model since it was selected: the listeners see it as it is now.
+		selected.Select();
+
 		if (selected.IsUnlocked)
 		{
 			if (OnUnlockedCharacterTapped != null)

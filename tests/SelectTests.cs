@@ -228,14 +228,16 @@ namespace Tests
 			Assert.Null(GameObject.Find("GiftBox(Clone)"));
 			Assert.Equal(Find<Characters>().transform, GameObject.Find("NewArrow(Clone)").transform.parent);
 
+			Do("swipe right 5");
+			Assert.Equal("Ghoul Gobbler", Chosen());
 			Do("tap HalloweenGiftBox(Clone)", "wait 4");
 			Assert.True(Unlocked("Horrified Human"));
 			Assert.True(Unlocked("Ghoul Gobbler"));
-			Do("swipe right 5");
-			Assert.Equal("Ghoul Gobbler", Chosen());
-			Assert.True(Shown("PlayButton"));
+			Do("tap Ghoul Gobbler", "wait 1");
+			Assert.Equal("Ghoul Gobbler", Scene);
+			Assert.Equal("Ghoul Gobbler", P31Prefs.GetString("CurrentCharacter", ""));
 
-			Do("back", "tap ShoppingButton", "wait 1");
+			Do("tap ShoppingButton", "wait 1");
 			Assert.Null(GameObject.Find("GiftBox(Clone)"));
 			Assert.Null(GameObject.Find("HalloweenGiftBox(Clone)"));
 		}
