@@ -698,7 +698,10 @@ namespace Example
 			Text(credits, "Credits", Vector3.zero, "Credits");
 
 			// The game-over menu, slid in by UserInterfaceCamera.
-			GameObject over = Panel(ui, "GameOverMenu", typeof(SmoothTransition), new Vector3(0f, 0f, 10f), new Vector3(0f, -20f, 10f), false);
+			GameObject over = Panel(ui, "GameOverMenu", typeof(SmoothTransition), new Vector3(0f, 0f, 15f), new Vector3(0f, -20f, 15f), false);
+			// Deep and flat enough that MakeItRain's counter at local z -29 stays in front of the camera
+			// while MenuInput's 20-unit taps still reach the buttons.
+			over.transform.localScale = new Vector3(1f, 1f, 0.5f);
 			if (distance)
 			{
 				Text(over, "GameOverDistance", new Vector3(0f, 2.6f, 0f), "", typeof(GameOverDistance));
@@ -729,7 +732,7 @@ namespace Example
 				.Set("Icon", Make("Icon", makeItRain, new Vector3(-0.4f, 0f, -0.1f), typeof(MeshRenderer)))
 				.Set("RainingHeartParticles", Make("RainingHearts", makeItRain, Vector3.zero, typeof(ParticleSystem)).GetComponent<ParticleSystem>());
 			// The screenshot waits below the screen, awake to catch the crash, and moves into the game-over menu when it comes in.
-			Make("Screenshot", ui, new Vector3(-5f, -10f, 9.8f), typeof(MeshRenderer), typeof(CaptureScreenshot)).GetComponent<CaptureScreenshot>().Set("MainMenu", over.transform);
+			Make("Screenshot", ui, new Vector3(-5f, -10f, 14.9f), typeof(MeshRenderer), typeof(CaptureScreenshot)).GetComponent<CaptureScreenshot>().Set("MainMenu", over.transform);
 			Button(over, "GameOverLeaderboardsButton", -1.2f, -1.5f, typeof(LeaderboardsButton));
 			Button(over, "GameOverAchievementsButton", 1.2f, -1.5f, typeof(AchievementsButton));
 			GameObject share = Button(over, "ShareButton", 1.2f, 0.2f, typeof(ShareButton));

@@ -347,6 +347,10 @@ namespace Tests
 			Do("tap FallingHeart(Clone)", "tap FallingHeart(Clone)");
 			Assert.Equal(total + 2, P31Prefs.GetInt("TotalHearts", 0));
 			Assert.Equal((total + 2).ToString(), Shown("TotalHearts"));
+			Camera ui = Find<UserInterfaceCamera>().GetComponent<Camera>();
+			Vector3 counter = ui.WorldToViewportPoint(GameObject.Find("TotalHearts").transform.position);
+			Assert.True(counter.z > ui.nearClipPlane && counter.x >= 0f && counter.x <= 1f && counter.y >= 0f && counter.y <= 1f, "the counter stays on screen");
+			Assert.True(counter.z < ui.WorldToViewportPoint(GameObject.Find("Background").transform.position).z, "the counter stands in front of the grown background");
 			Do("wait 6");
 			Assert.Null(Shown("TapText"));
 			Assert.Equal(Vector3.zero, GameObject.Find("Background").transform.localScale - new Vector3(0f, 0f, 5f));
