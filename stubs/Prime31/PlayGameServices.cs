@@ -1,10 +1,12 @@
 // Stand-in for Prime31's Google Play Game Services plug-in (PlayGameServices, GPGManager and the
 // GPG records). A local player is signed in; the leaderboards and achievements are the ones the host
 // adds; submitted scores (the best per leaderboard), unlocked achievements and saved snapshots
-// are kept in memory and handed back through GPGManager's events (loading a snapshot never saved
-// hands back an empty one).
+// are kept in one file in the cloud folder the host names (read at sign-in, written on every
+// change), in memory where none is named, and handed back through GPGManager's events (loading a
+// snapshot never saved hands back an empty one).
 using System;
 using System.Collections.Generic;
+using System.IO;
 using UnityEngine;
 
 namespace Prime31
@@ -138,6 +140,12 @@ namespace Prime31
 		static readonly HashSet<string> unlocked = new HashSet<string>();
 		static readonly Dictionary<string, GPGSnapshot> snapshots = new Dictionary<string, GPGSnapshot>();
 
+		/// <summary>Stand-in only (host): the cloud folder whose file keeps the records; null keeps
+		/// them in memory.</summary>
+		public static string CloudFolder { get; set; }
+
+		static string CloudFile { get { return Path.Combine(CloudFolder, "PlayGames.txt"); } }
+
 		public static void attemptSilentAuthentication()
 		{
 			SignIn();
@@ -153,6 +161,7 @@ namespace Prime31
 		static void SignIn()
 		{
 			signedIn = true;
+			LoadRecords();
 			Debug.Log("PlayGameServices: signed in as " + playerName);
 			GPGManager.RaiseAuthenticationSucceeded(playerName);
 			GPGManager.RaiseReloadDataForKeySucceeded("leaderboards");
@@ -189,7 +198,10 @@ namespace Prime31
 			}
 			long best;
 			if (!bestScores.TryGetValue(leaderboardId, out best) || score > best)
+			{
 				bestScores[leaderboardId] = score;
+				SaveRecords();
+			}
 			Debug.Log("PlayGameServices: submitted " + score + " to " + leaderboardId + ", best " + bestScores[leaderboardId]);
 		}
 
@@ -201,7 +213,10 @@ namespace Prime31
 				return;
 			}
 			if (unlocked.Add(achievementId))
+			{
+				SaveRecords();
 				Debug.Log("PlayGameServices: achievement unlocked: " + achievementId);
+			}
 		}
 
 		public static void showLeaderboard(string leaderboardId)
@@ -245,6 +260,7 @@ namespace Prime31
 				metadata = new GPGSnapshotMetadata { name = snapshotName, description = description },
 				snapshotData = (byte[])data.Clone()
 			};
+			SaveRecords();
 			Debug.Log("PlayGameServices: saved snapshot " + snapshotName + " (" + data.Length + " bytes)");
 			GPGManager.RaiseSaveSnapshotSucceeded();
 		}
@@ -263,6 +279,48 @@ namespace Prime31
 					metadata = new GPGSnapshotMetadata { name = kept.metadata.name, description = kept.metadata.description },
 					snapshotData = (byte[])kept.snapshotData.Clone()
 				});
+		}
+
+		// The file: a line a record, its fields split by tabs ("score", id, best; "achievement", id;
+		// "snapshot", name, data in base64, description).
+		static void LoadRecords()
+		{
+			if (CloudFolder == null)
+				return;
+			bestScores.Clear();
+			unlocked.Clear();
+			snapshots.Clear();
+			if (!File.Exists(CloudFile))
+				return;
+			foreach (string line in File.ReadAllLines(CloudFile))
+			{
+				string[] fields = line.Split(new[] { '\t' }, 4);
+				if (fields[0] == "score")
+					bestScores[fields[1]] = long.Parse(fields[2]);
+				else if (fields[0] == "achievement")
+					unlocked.Add(fields[1]);
+				else if (fields[0] == "snapshot")
+					snapshots[fields[1]] = new GPGSnapshot
+					{
+						metadata = new GPGSnapshotMetadata { name = fields[1], description = fields[3] },
+						snapshotData = Convert.FromBase64String(fields[2])
+					};
+			}
+		}
+
+		static void SaveRecords()
+		{
+			if (CloudFolder == null)
+				return;
+			List<string> lines = new List<string>();
+			foreach (KeyValuePair<string, long> best in bestScores)
+				lines.Add("score\t" + best.Key + "\t" + best.Value);
+			foreach (string achievementId in unlocked)
+				lines.Add("achievement\t" + achievementId);
+			foreach (GPGSnapshot snapshot in snapshots.Values)
+				lines.Add("snapshot\t" + snapshot.metadata.name + "\t" + Convert.ToBase64String(snapshot.snapshotData) + "\t" + snapshot.metadata.description);
+			Directory.CreateDirectory(CloudFolder);
+			File.WriteAllLines(CloudFile, lines);
 		}
 
 		/// <summary>Stand-in only (host): adds a leaderboard; the game matches its title to a scene name.
@@ -306,11 +364,12 @@ namespace Prime31
 			return snapshots.TryGetValue(snapshotName, out kept) ? (byte[])kept.snapshotData.Clone() : null;
 		}
 
-		/// <summary>Stand-in only (host, between runs): signs out and forgets the added
-		/// leaderboards and achievements, everything kept and every listener of GPGManager's events.</summary>
+		/// <summary>Stand-in only (host, between runs): signs out, names no cloud folder and forgets the
+		/// added leaderboards and achievements, everything kept and every listener of GPGManager's events.</summary>
 		public static void HostReset()
 		{
 			signedIn = false;
+			CloudFolder = null;
 			leaderboards.Clear();
 			achievements.Clear();
 			bestScores.Clear();
