@@ -75,12 +75,17 @@ namespace Example
 
 		public static void Main(string[] args)
 		{
-			// Application.persistentDataPath: the first argument, or a folder under the user's local app data.
+			// Application.persistentDataPath: the first argument, or a folder under the user's local app data;
+			// Play Games' cloud folder: the second argument, or a folder beside that one.
 			string appData = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
-			string save = args.Length > 0 ? args[0] : Path.Combine(appData.Length > 0 ? appData : Directory.GetCurrentDirectory(), "delivery-rider-example");
+			string home = appData.Length > 0 ? appData : Directory.GetCurrentDirectory();
+			string save = args.Length > 0 ? args[0] : Path.Combine(home, "delivery-rider-example");
+			string cloud = args.Length > 1 ? args[1] : Path.Combine(home, "delivery-rider-example-cloud");
 			Directory.CreateDirectory(save);
 			Console.WriteLine("save folder: " + save);
+			Console.WriteLine("cloud folder: " + cloud);
 			EngineHost.Reset(save);
+			PlayGameServices.CloudFolder = cloud;
 			RegisterScenes();
 			SceneManager.LoadScene(0);
 			EngineHost.Run(1f);
