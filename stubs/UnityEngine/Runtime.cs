@@ -442,9 +442,11 @@ namespace UnityEngine
 			return index;
 		}
 
+		// A load asked for while a scene loads or during a frame is done at the end of a frame, as in
+		// Unity, so the scene asking for it still gets its Start and Update.
 		internal static void PerformLoads()
 		{
-			while (s_PendingLoad.HasValue && !s_Loading)
+			if (s_PendingLoad.HasValue && !s_Loading)
 			{
 				int index = s_PendingLoad.Value;
 				s_PendingLoad = null;
