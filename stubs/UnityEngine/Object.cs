@@ -324,7 +324,7 @@ namespace UnityEngine
 
 		public void SetParent(Transform newParent, bool worldPositionStays)
 		{
-			Vector3 worldPosition = position;
+			Vector3 worldPosition = position, worldScale = lossyScale;
 			Quaternion worldRotation = rotation;
 			if (m_Parent != null)
 				m_Parent.m_Children.Remove(this);
@@ -335,6 +335,8 @@ namespace UnityEngine
 			{
 				position = worldPosition;
 				rotation = worldRotation;
+				Vector3 parentScale = newParent != null ? newParent.lossyScale : Vector3.one;
+				m_LocalScale = new Vector3(Div(worldScale.x, parentScale.x), Div(worldScale.y, parentScale.y), Div(worldScale.z, parentScale.z));
 			}
 			Runtime.Refresh(gameObject);
 		}
