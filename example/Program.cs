@@ -202,7 +202,8 @@ namespace Example
 			return float.Parse(text, CultureInfo.InvariantCulture);
 		}
 
-		// A touch that begins over the named object, seen by the camera that raycasts for it.
+		// A touch that begins over the named object; of several alike (falling hearts), the newest
+		// one on screen, the slowest to fall away from the touch.
 		static void Tap(string name)
 		{
 			GameObject target = GameObject.Find(name);
@@ -211,6 +212,16 @@ namespace Example
 				Console.WriteLine("! no active object named " + name);
 				return;
 			}
+			foreach (GameObject other in GameObject.FindGameObjectsWithTag(target.tag))
+				if (other.name == name && OnScreen(other))
+					target = other;
+			Tap(target);
+		}
+
+		// A touch that begins over the object, seen by the camera that raycasts for it.
+		public static void Tap(GameObject target)
+		{
+			string name = target.name;
 			Collider collider = target.GetComponent<Collider>();
 			Vector3 centre = collider != null ? collider.bounds.center : target.transform.position;
 			Vector3 screen = CameraFor(target).WorldToScreenPoint(centre);
