@@ -95,6 +95,8 @@ namespace Example
 			GameObject rider = Make("Player", null, RiderStart, type, typeof(Rigidbody), typeof(BoxCollider), typeof(Animator), typeof(MeshFilter), typeof(MeshRenderer));
 			rider.tag = "Player";
 			rider.layer = PlayerLayer;
+			// Kinematic: the script moves it, until a wreck hands it to physics.
+			rider.GetComponent<Rigidbody>().isKinematic = true;
 			BoxCollider collider = Box(rider, new Vector3(0.8f, 1f, 1.6f), new Vector3(0f, 0.5f, 0f), true);
 			Player player = (Player)rider.GetComponent(type);
 			player.Set("mainBodyCollider", collider).Set("GroundLayerMask", (LayerMask)(1 << GroundLayer)).Set("OnHitBoundaryAudioClip", Clip("Boundary"));
@@ -207,7 +209,10 @@ namespace Example
 					break;
 				case "Persistent Police": Siren(rider); break;
 				case "Ghoul Gobbler":
-					Make("GobblerDude", rider, new Vector3(0f, 1f, 0f), typeof(MeshRenderer), typeof(Rigidbody), typeof(GobblerDude)).GetComponent<Rigidbody>().isKinematic = true;
+					// A trigger until the wreck makes it solid and throws it: then it lands on the street.
+					GameObject dude = Make("GobblerDude", rider, new Vector3(0f, 1f, 0f), typeof(MeshRenderer), typeof(Rigidbody), typeof(GobblerDude));
+					dude.GetComponent<Rigidbody>().isKinematic = true;
+					Box(dude, new Vector3(0.6f, 0.6f, 0.6f), Vector3.zero, true);
 					break;
 				case "Paranoid Patient":
 					// The ambulance faces back along the road and backs up behind the start line.
@@ -347,7 +352,8 @@ namespace Example
 			for (int i = 0; i < BlockCount; i++)
 			{
 				GameObject block = blocks[i] = Make("StreetBlock " + i, street, new Vector3(0f, 0f, i * BlockLength), typeof(StreetBlock));
-				Box(Make("Ground", block, Vector3.zero), new Vector3(16f, 1f, BlockLength), new Vector3(0f, -0.5f, 0f), false).gameObject.layer = GroundLayer;
+				// The ground reaches under the lots, where walkers may wander before they fall off.
+				Box(Make("Ground", block, Vector3.zero), new Vector3(24f, 1f, BlockLength), new Vector3(0f, -0.5f, 0f), false).gameObject.layer = GroundLayer;
 				block.GetComponent<StreetBlock>()
 					.Set("StreetLeft", Make("StreetLeft", block, new Vector3(-2.7f, 0f, 0f), typeof(MeshFilter), typeof(MeshRenderer)))
 					.Set("StreetRight", Make("StreetRight", block, new Vector3(2.7f, 0f, 0f), typeof(MeshFilter), typeof(MeshRenderer)));
@@ -396,13 +402,12 @@ namespace Example
 
 		// ---- prefabs ----
 
-		// A walker; Ramp (the game's script that turns a thing off once the camera is 20 units past
-		// it) hands it back to its pool, standing in for its fall off a recycled block.
+		// A walker: a body on the ground (the crash into the kinematic rider needs one), which falls
+		// off once its block is moved on and goes back to its pool.
 		static GameObject Walker(Type type, int mask)
 		{
-			GameObject walker = Make(type.Name, null, Vector3.zero, type, typeof(Rigidbody), typeof(MeshFilter), typeof(MeshRenderer), typeof(Ramp));
+			GameObject walker = Make(type.Name, null, Vector3.zero, type, typeof(Rigidbody), typeof(MeshFilter), typeof(MeshRenderer));
 			walker.layer = CitizenLayer;
-			walker.GetComponent<Rigidbody>().isKinematic = true;
 			Box(walker, new Vector3(0.5f, 1.6f, 0.5f), new Vector3(0f, 0.8f, 0f), false);
 			walker.GetComponent(type).Set("RaycastLayerMask", (LayerMask)mask).Set("CrashFlash", flash).Set("OnCrashAudioClip", Clip("Citizen Crash"));
 			if (walker.GetComponent<Jiangshi>() != null)
@@ -484,13 +489,11 @@ namespace Example
 			return Prefab(box);
 		}
 
-		// Things on the sidewalk a crash knocks over. Ramp hands them back to their pool once passed,
-		// standing in for the fall off a recycled block (the physics stand-in has no gravity).
+		// Things on the sidewalk a crash knocks over; like walkers, they fall off a block moved on.
 		static GameObject Prop(string name, float height, params Type[] extra)
 		{
-			GameObject prop = Make(name, null, Vector3.zero, typeof(MeshFilter), typeof(MeshRenderer), typeof(Rigidbody), typeof(SidewalkAccessory), typeof(Ramp));
+			GameObject prop = Make(name, null, Vector3.zero, typeof(MeshFilter), typeof(MeshRenderer), typeof(Rigidbody), typeof(SidewalkAccessory));
 			prop.layer = ObstacleLayer;
-			prop.GetComponent<Rigidbody>().useGravity = false;
 			Box(prop, new Vector3(0.8f, height, 0.8f), new Vector3(0f, height / 2f, 0f), false);
 			prop.GetComponent<SidewalkAccessory>().Set("CrashFlash", flash).Set("OnCrashAudioClip", Clip(name + " Crash"));
 			foreach (Type type in extra)

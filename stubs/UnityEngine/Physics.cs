@@ -1,6 +1,7 @@
 // Stand-in for Unity's physics, plain: a collider's bounds is its box placed by its transform,
 // axis-aligned; each fixed step raises trigger and collision messages for overlapping colliders;
-// Raycast tests rays against those boxes; a Rigidbody's velocity moves it (no gravity).
+// Raycast tests rays against those boxes; a Rigidbody's velocity moves it, gravity pulls it, and a
+// falling body rests on top of a non-trigger collider (no bounce), its sideways speed running down.
 using System;
 using System.Collections.Generic;
 
@@ -167,6 +168,8 @@ namespace UnityEngine
 	{
 		public const int DefaultRaycastLayers = ~4;
 		private static HashSet<(Collider, Collider)> s_Touching = new HashSet<(Collider, Collider)>();
+		private static readonly Vector3 gravity = new Vector3(0f, -9.81f, 0f);
+		private const float Friction = 6f;                      // sideways speed lost a second while resting
 
 		internal static void Reset() { s_Touching.Clear(); }
 
@@ -178,14 +181,22 @@ namespace UnityEngine
 
 		internal static void Step(float dt)
 		{
+			// The solid colliders as they stand before the bodies move: what a falling body lands on.
+			List<Collider> solid = LiveColliders().FindAll(c => !c.isTrigger);
+			Bounds[] solidBounds = solid.ConvertAll(c => c.bounds).ToArray();
+			Rigidbody[] solidBodies = solid.ConvertAll(c => c.attachedRigidbody).ToArray();
 			foreach (GameObject go in Runtime.LiveObjects())
 				if (go.activeInHierarchy)
 					foreach (Component c in go.m_Components)
 						if (c is Rigidbody body && !body.isKinematic)
 						{
-							body.transform.position += body.velocity * dt;
+							if (body.useGravity)
+								body.velocity += gravity * dt;
+							Vector3 move = body.velocity * dt;
+							body.transform.position += move;
 							if (body.angularVelocity.sqrMagnitude > 0f)
 								body.transform.rotation = Quaternion.Euler(body.angularVelocity.x * dt * Mathf.Rad2Deg, body.angularVelocity.y * dt * Mathf.Rad2Deg, body.angularVelocity.z * dt * Mathf.Rad2Deg) * body.transform.rotation;
+							Land(body, move, dt, solidBounds, solidBodies);
 						}
 
 			// Sorted along x, each collider is paired only with those whose x ranges overlap its own.
@@ -240,6 +251,33 @@ namespace UnityEngine
 					Deliver(a, "OnTriggerExit", b);
 					Deliver(b, "OnTriggerExit", a);
 				}
+		}
+
+		// A body whose solid collider came down through the top of another's this step is set on
+		// that top with no downward speed; resting there, its sideways speed runs down.
+		private static void Land(Rigidbody body, Vector3 move, float dt, Bounds[] bounds, Rigidbody[] bodies)
+		{
+			if (move.y > 0f)
+				return;
+			float lift = float.NegativeInfinity;
+			for (int i = 0; i < bounds.Length; i++)
+			{
+				if (bodies[i] != body)
+					continue;
+				Bounds mine = new Bounds(bounds[i].center + move, bounds[i].size);
+				for (int j = 0; j < bounds.Length; j++)
+				{
+					Bounds b = bounds[j];
+					if (bodies[j] != body && mine.min.y <= b.max.y && bounds[i].min.y >= b.max.y - 0.01f && mine.min.x < b.max.x && mine.max.x > b.min.x && mine.min.z < b.max.z && mine.max.z > b.min.z)
+						lift = Mathf.Max(lift, b.max.y - mine.min.y);
+				}
+			}
+			if (float.IsNegativeInfinity(lift))
+				return;
+			body.transform.position += new Vector3(0f, lift, 0f);
+			Vector3 sideways = new Vector3(body.velocity.x, 0f, body.velocity.z);
+			float speed = sideways.magnitude;
+			body.velocity = speed > Friction * dt ? sideways * (1f - Friction * dt / speed) : Vector3.zero;
 		}
 
 		private static Collision Hit(Collider other, Collider self)
