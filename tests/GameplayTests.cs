@@ -344,7 +344,9 @@ namespace Tests
 			Do("wait 2");
 			Assert.Equal(1f, SpinMasterDJ.Instance.Gameplay.volume);
 			int total = P31Prefs.GetInt("TotalHearts", 0);
-			Do("tap FallingHeart(Clone)", "tap FallingHeart(Clone)");
+			// Hearts appear about 1 above the menu's middle and fall: one tapped below it, then any.
+			Example.Program.Tap(Array.FindLast(GameObject.FindGameObjectsWithTag("Untagged"), h => h.name == "FallingHeart(Clone)" && h.transform.position.y < 0f));
+			Do("tap FallingHeart(Clone)");
 			Assert.Equal(total + 2, P31Prefs.GetInt("TotalHearts", 0));
 			Assert.Equal((total + 2).ToString(), Shown("TotalHearts"));
 			Do("wait 6");

@@ -148,7 +148,14 @@ namespace Tests
 			PlayerRobbers.OnPoliceHit += () => hits++;
 			Player robbers = Play("Reckless Robbers");
 			Assert.True(EnergyLostWhen(robbers, () => hits > 0) >= 0.14f, "a police hit costs energy");
-			RideToGameOver();
+			for (int i = 0; i < 100 && GameObject.Find("GameOverMenu") == null; i++)
+				Do("key A 0.1");                                        // into the road edge until the crashes wreck them
+			Assert.False(robbers.GetComponent<Rigidbody>().isKinematic); // wrecked: the body is thrown
+			Heart[] hearts = All<Heart>();
+			Do("wait 10");
+			Assert.Equal(Vector3.zero, robbers.GetComponent<Rigidbody>().velocity); // it came down and stopped
+			Assert.Empty(All<Heart>().Except(hearts));                  // no heart after the game over
+			Assert.Empty(EngineHost.Exceptions);
 			Assert.True(PlayerPrefs.GetFloat("Reckless Robbers", 0f) > 50f);
 
 			Player police = Play("Persistent Police");
