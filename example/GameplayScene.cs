@@ -555,7 +555,6 @@ namespace Example
 			GameObject scooter = Make(type.Name, null, Vector3.zero, type, typeof(Rigidbody), typeof(MeshFilter), typeof(MeshRenderer), typeof(ScooterSelector));
 			scooter.tag = "Scooter";
 			scooter.layer = ScooterLayer;
-			scooter.GetComponent<Rigidbody>().useGravity = false;
 			Box(scooter, new Vector3(0.6f, 1f, 1.4f), new Vector3(0f, 0.5f, 0f), false);
 			scooter.GetComponent(type).Set("RaycastLayerMask", (LayerMask)((1 << ObstacleLayer) | (1 << CitizenLayer) | (1 << TrafficLayer))).Set("CrashFlash", flash).Set("OnCrashAudioClip", Clip("Scooter Crash"));
 			scooter.GetComponent<ScooterSelector>().Set("ScooterMeshes", new[] { Shape("Scooter A", 1f), Shape("Scooter B", 1f) });

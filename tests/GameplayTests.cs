@@ -2,6 +2,7 @@
 // distance branch), driven from the start through the example's commands.
 using System;
 using System.Globalization;
+using System.Linq;
 using Prime31;
 using TMPro;
 using UnityEngine;
@@ -214,15 +215,16 @@ namespace Tests
 			Launch();
 			Do("tap InstructionButton");
 			var seen = new System.Collections.Generic.HashSet<Transform>();
+			var returned = new System.Collections.Generic.HashSet<string>();
 			for (int i = 0; i < 200; i++)
 			{
 				RideAndDeliver(0.1f);
+				returned.UnionWith(seen.Where(t => !t.gameObject.activeSelf).Select(t => t.parent.name));
 				seen.UnionWith(Active("scooterPool"));
 				seen.UnionWith(Active("walkingCitizenPool"));
 			}
 			float behind = Camera.main.transform.position.z - 20.5f;
-			foreach (string pool in new[] { "scooterPool", "walkingCitizenPool" })
-				Assert.Contains(seen, t => t.parent.name == pool && !t.gameObject.activeSelf);
+			Assert.Equal(new[] { "scooterPool", "walkingCitizenPool" }, returned.OrderBy(p => p));
 			Assert.Empty(Array.FindAll(Active("walkingCitizenPool"), c => c.position.z < behind));
 			// The block left behind has moved ahead, with its sidewalks, buildings and props.
 			float far = 0f;

@@ -61,6 +61,7 @@ namespace Tests
 		{
 			for (int i = 0; i < 90 && !GameOverShown; i++)
 				Do("wait 1");
+			Do("wait 2");                                               // the menu slides in
 		}
 
 		static bool GameOverShown { get { return GameObject.Find("RestartButton") != null; } }
