@@ -2,8 +2,10 @@ using UnityEngine;
 using System.Collections.Generic;
 using System.Linq;
 using System.Collections.Generic;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.IO;
+using System.Text.RegularExpressions;
 using System;
 using Prime31;
 
@@ -184,6 +186,7 @@ public class Snapshots : MonoBehaviour
 		MemoryStream stream = new MemoryStream();
 
 		BinaryFormatter formatter = new BinaryFormatter();
+		formatter.Binder = new SaveBinder();
 				
 		stream.Write(snapshot.snapshotData, 0, snapshot.snapshotData.Length);
 		stream.Position = 0;
@@ -273,6 +276,24 @@ public class Snapshots : MonoBehaviour
 		foreach (KeyValuePair<string, object> kvp in this.AndroidPlayerPrefs)
 		{
 		    print("Key = " + kvp.Key + ", Value = " + kvp.Value);
+		}
+	}
+
+	// Lets back in only what SaveSnapshotToCloud writes, a dictionary of ints, floats and strings, whichever runtime named its types.
+	class SaveBinder : SerializationBinder
+	{
+		static readonly Type[] Allowed = { typeof(Dictionary<string, object>), typeof(KeyValuePair<string, object>), Type.GetType("System.Collections.Generic.GenericEqualityComparer`1[[System.String]]") };
+
+		public override Type BindToType(string assemblyName, string typeName)
+		{
+			foreach (Type type in Allowed)
+			{
+				if (Regex.Replace(type.FullName, ", [^\\[\\]]*", "") == Regex.Replace(typeName, ", [^\\[\\]]*", ""))
+				{
+					return type;
+				}
+			}
+			throw new SerializationException("Not a type of the saved game: " + typeName);
 		}
 	}
 }

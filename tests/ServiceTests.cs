@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using Example;
 using Prime31;
@@ -87,6 +88,16 @@ namespace Tests
 		static Dictionary<string, object> Cloud()
 		{
 			return (Dictionary<string, object>)new BinaryFormatter().Deserialize(new MemoryStream(PlayGameServices.KeptSnapshotData("GameSave")));
+		}
+
+		// Not a save: a type the game must never make when a cloud save holds it.
+		[Serializable]
+		class Foreign : ISerializable
+		{
+			public static bool Made;
+			public Foreign() { }
+			Foreign(SerializationInfo info, StreamingContext context) { Made = true; }
+			public void GetObjectData(SerializationInfo info, StreamingContext context) { }
 		}
 
 		static float Music { get { SpinMasterDJ dj = SpinMasterDJ.Instance; return Mathf.Max(dj.Intro.volume, Mathf.Max(dj.Gameplay.volume, dj.Wasted.volume)); } }
@@ -203,6 +214,22 @@ namespace Tests
 			Assert.Equal(40, PlayerPrefs.GetInt("TotalHearts"));
 			Assert.Equal(0, PlayerPrefs.GetInt("Busy Bus Unlocked"));
 			Assert.Equal(1, PlayerPrefs.GetInt("IsMusicOn", 1));
+		}
+
+		[Fact]
+		public void ACloudSaveHoldingAnotherTypeIsNotMadeAndChangesNothing()
+		{
+			P31Prefs.SetInt("TotalHearts", 40);
+			MemoryStream stream = new MemoryStream();
+			new BinaryFormatter().Serialize(stream, new Foreign());
+			PlayGameServices.authenticate();
+			PlayGameServices.saveSnapshot("GameSave", true, stream.ToArray(), "", GPGSnapshotConflictPolicy.UseMostRecentlyModified);
+			Foreign.Made = false;
+			Launch();
+			Assert.False(Foreign.Made);
+			Assert.Equal(40, PlayerPrefs.GetInt("TotalHearts"));
+			Assert.IsType<SerializationException>(Assert.Single(EngineHost.Exceptions)); // refused, as the game logs it
+			EngineHost.Exceptions.Clear();
 		}
 
 		// ---- J27 ----
