@@ -198,12 +198,19 @@ public class AdManager : MonoBehaviour
     {
         switch (adsType)
         {
-            // handlerRewarded runs whatever the result is; only handlerRewardedBool is told
-            // whether the reward was earned. Both are cleared so each fires at most once.
+            // handlerRewarded runs only when the reward was earned; handlerRewardedBool is told
+            // either way. Both are cleared so each fires at most once.
             case eMyAdsTypes.VIDEO:
                 if (handlerRewarded != null)
                 {
-                    handlerRewarded();
+                    if (result)
+                        handlerRewarded();
+                    else
+                    {
+                        // The caller muted the sound for the video; with no reward it comes back here.
+                        AudioManager.Instance.EnableSoundEffects();
+                        SpinMasterDJ.Instance.TurnOnMusic();
+                    }
                 }
                 handlerRewarded = null;
 

@@ -65,7 +65,7 @@ public class BuildingMainSelector : MonoBehaviour
         if (currentUpperLevel != null)
         {
             Vector3 currentUpperLevelPosition = transform.position;
-            currentUpperLevelPosition.y += myMeshFilter.mesh.bounds.size.y;
+            currentUpperLevelPosition.y += myMeshFilter.sharedMesh.bounds.size.y;
 
             currentUpperLevel.transform.position = currentUpperLevelPosition;
             currentUpperLevel.transform.rotation = transform.rotation;
@@ -95,7 +95,7 @@ public class BuildingMainSelector : MonoBehaviour
         if (currentUpperLevel != null)
         {           
             Vector3 currentUpperLevelPosition = transform.position;
-            currentUpperLevelPosition.y += myMeshFilter.mesh.bounds.size.y;
+            currentUpperLevelPosition.y += myMeshFilter.sharedMesh.bounds.size.y;
 
             currentUpperLevel.transform.position = currentUpperLevelPosition;
             currentUpperLevel.transform.rotation = transform.rotation;

@@ -85,7 +85,7 @@ public class BuildingStorySelector : MonoBehaviour
 		if (currentUpperLevel != null)
 		{
 			Vector3 currentUpperLevelPosition = transform.position;
-			currentUpperLevelPosition.y += myMeshFilter.mesh.bounds.size.y;
+			currentUpperLevelPosition.y += myMeshFilter.sharedMesh.bounds.size.y;
 
 			currentUpperLevel.transform.position = currentUpperLevelPosition;
 			currentUpperLevel.transform.rotation = transform.rotation;
@@ -108,7 +108,7 @@ public class BuildingStorySelector : MonoBehaviour
 		if (currentUpperLevel != null)
 		{
 			Vector3 currentUpperLevelPosition = transform.position;
-			currentUpperLevelPosition.y += myMeshFilter.mesh.bounds.size.y;
+			currentUpperLevelPosition.y += myMeshFilter.sharedMesh.bounds.size.y;
 
 			currentUpperLevel.transform.position = currentUpperLevelPosition;
 			currentUpperLevel.transform.rotation = transform.rotation;

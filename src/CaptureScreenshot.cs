@@ -71,6 +71,7 @@ public class CaptureScreenshot : MonoBehaviour
         // into rt.
         Camera.main.targetTexture = null;
         RenderTexture.active = null;
+        Destroy(rt);
 		
 		GetScreenshotCallback(tex);
 

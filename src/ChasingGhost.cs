@@ -48,9 +48,8 @@ public class ChasingGhost : MonoBehaviour
 			difference = target.position - position;
 			direction = (target.position - transform.position).normalized;
 			lookRotation = Quaternion.LookRotation(direction);
-			// The turn rate uses the fixed step even in Update, so it does not follow the frame
-			// rate.
-			transform.rotation = Quaternion.Slerp(transform.rotation, lookRotation, Time.fixedDeltaTime * rotationSpeed);
+			// The turn rate uses the frame time, so it does not follow the frame rate.
+			transform.rotation = Quaternion.Slerp(transform.rotation, lookRotation, Time.deltaTime * rotationSpeed);
 		}
 		else
 		{

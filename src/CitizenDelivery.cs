@@ -16,8 +16,9 @@ public class CitizenDelivery : CitizenDestination
     // Called when our Citizen emits a heart after our Player calls or passes.
     protected override void Animate ()
     {
-        // Start our jump routine.
-        StartCoroutine (JumpRoutine ());
+        // Start our jump routine, once.
+        if (hasEmitHeart != true)
+            StartCoroutine (JumpRoutine ());
     }
 
     // Call this method to perform our jumping animation.

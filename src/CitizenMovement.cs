@@ -18,6 +18,7 @@ public class CitizenMovement : MonoBehaviour {
     protected bool crashed;
 
     bool isFlashFinished;
+    bool startsKinematic;
 
     Renderer[] myRenderers;
     Material[] myMaterials;
@@ -32,6 +33,7 @@ public class CitizenMovement : MonoBehaviour {
 
     private void Awake () {
         myRigidBody = GetComponent<Rigidbody> ();
+        startsKinematic = myRigidBody.isKinematic;
         myRenderers = GetComponentsInChildren<Renderer> ();
         myMaterials = new Material[myRenderers.Length];
     }
@@ -42,6 +44,9 @@ public class CitizenMovement : MonoBehaviour {
     protected virtual void OnEnable () {
         crashed = false;
         isFlashFinished = false;
+        myRigidBody.isKinematic = startsKinematic;
+        myRigidBody.velocity = Vector3.zero;
+        myRigidBody.angularVelocity = Vector3.zero;
         maxSpeed = Random.Range (0.5F, 1.0F);
         speed = maxSpeed;
         // Each citizen steers one fixed way, left or right, around obstacles.

@@ -37,6 +37,7 @@ public class DestinationBox : MonoBehaviour
         myRenderer.material.color = currentColor;
         emitter.startColor = emitterColor;
         isDestinationReached = false;
+        isPlayerDead = false;
         EnergyBar.OnEnergyDepleted += Disable;
         EnergyBar.OnCrashDepleted += Disable;
         EnergyBar.OnAnotherLife += Enable;

@@ -160,6 +160,7 @@ public class EnergyBar : MonoBehaviour
 		if (isEnergyDepleted)
 		{
 			isEnergyDepleted = false;
+			isCrashed = false;
 			energy.z = 1.0f;
             if (OnAnotherLife != null)
                 OnAnotherLife();
@@ -197,14 +198,13 @@ public class EnergyBar : MonoBehaviour
         // values.
         energy.x += energyIncrease;
 
+        CheckIfFull();
         CheckIfDepleted();
         transform.localScale = energy;
     }
 
 	private void CheckIfDepleted()
 	{
-		// After a crash depletion, isCrashed stays true, so running dry by decay never raises
-		// OnEnergyDepleted again.
 		if (energy.x < 0.0f && !isEnergyDepleted && !isCrashed)
 		{
 			energy.x = 0.0f;

@@ -17,6 +17,7 @@ public class GameOverButton : MonoBehaviour
     {
         Vector3 scaleStart = defaultScale;
         transform.localScale = scaleStart;
+        StopAllCoroutines();
         StartCoroutine(ButtonPressRoutine());
     }
 

@@ -82,6 +82,7 @@ public class Heart : MonoBehaviour
         yOffset = 1f;
         isMerged = false;
         isAboutToDisappear = false;
+        isTransitioningOut = false;
 
         // Up to index 30 the "HeartTail" tag moves to this heart's own tail point, so the next
         // heart follows this one; later hearts chase the current tag holder without moving it.

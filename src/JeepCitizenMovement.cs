@@ -12,7 +12,7 @@ public class JeepCitizenMovement : CitizenMovement {
         base.Explode (other);
 
         // Setting crashed here stops FixedUpdate movement after the Rex hit.
-        if (other.CompareTag ("RavenousRex")) {
+        if (other.CompareTag ("RavenousRex") && !crashed) {
             crashed = true;
 
             AudioManager.Instance.PlayAudioClip (OnCrashAudioClip, 1F, 0.6F);

@@ -20,6 +20,7 @@ public class MakeItRain : MonoBehaviour
 
     private Vector3      backgroundScale;
     private Vector3      destinationScale;
+    private float        heartCounterZ;
     private MeshRenderer myMeshRenderer;
     public  delegate void MakeItRainAction();
 
@@ -82,6 +83,7 @@ public class MakeItRain : MonoBehaviour
         Icon.SetActive(false);
 
         var heartCounterPosition  = HeartCounter.transform.localPosition;
+        heartCounterZ             = heartCounterPosition.z;
         heartCounterPosition.z    = -29;
         HeartCounter.transform.localPosition = heartCounterPosition;
         TapText.SetActive(true);
@@ -103,7 +105,7 @@ public class MakeItRain : MonoBehaviour
         destinationScale          = new Vector3(0, 0, 5);
 
         var heartCounterPosition  = HeartCounter.transform.localPosition;
-        heartCounterPosition.z    = -29;
+        heartCounterPosition.z    = heartCounterZ;
         HeartCounter.transform.localPosition = heartCounterPosition;
 
         StartCoroutine(ScaleBackground());

@@ -56,10 +56,14 @@ public class PlayerFling : MonoBehaviour
                 if (Physics.Raycast(ray, out hit, 200f, playerMask))
                 {
                     InitiateShotIndicator();
-                    // The Touch struct is stored as a value, so its phase and position stay as
-                    // they were when it was captured.
+                    // The Touch struct is stored as a value, so it is read again each frame by its
+                    // finger below.
                     currentTouch = Input.touches[i];
                 }
+            }
+            else if (Input.touches[i].fingerId == currentTouch.fingerId)
+            {
+                currentTouch = Input.touches[i];
             }
         }
 
@@ -123,6 +127,8 @@ public class PlayerFling : MonoBehaviour
     void InitiateShotIndicator()
     {
         isDragonDraggin = true;
+        // A touch that also raises mouse events starts here twice; only one indicator stays.
+        Destroy(currentShotIndicator);
         currentShotIndicator = Instantiate(ShotIndicator);
         currentShotIndicator.transform.parent = transform;
     }

@@ -39,6 +39,7 @@ public partial class PlayerRampage : Player
 
     [SerializeField]
     Material CrashFlash;
+    Coroutine flashRoutine;
 
     protected override void SetHasCrash(bool value)
     {
@@ -48,9 +49,8 @@ public partial class PlayerRampage : Player
         // rampage state is reset.
         if (value)
         {
-            // Passing a new enumerator does not stop the coroutine already running, so it can
-            // still put its materials back later.
-            StopCoroutine(Flash());
+            if (flashRoutine != null)
+                StopCoroutine(flashRoutine);
             for (int i = 0; myMaterials != null && i < myRenderers.Length; i++)
             {
                 myRenderers[i].material = myMaterials[i];
@@ -66,7 +66,7 @@ public partial class PlayerRampage : Player
             // original.
             if (isFlashing == false)
             {
-                StartCoroutine(Flash());
+                flashRoutine = StartCoroutine(Flash());
             }
             myAnimator.SetBool("Rampage", false);
         }

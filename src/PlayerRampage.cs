@@ -94,13 +94,12 @@ public partial class PlayerRampage : Player
 
         decayRate += DecayIncrease;
 
-        // The energy bar only gets the new rate once the 0.4 cap is reached; below that, decayRate
-        // is just accumulated here.
+        // The energy bar gets the new rate on every crash, capped at 0.4.
         if (decayRate > 0.4f)
         {
             decayRate = 0.4f;
-            myEnergyBar.SetDecayRate(decayRate);
         }
+        myEnergyBar.SetDecayRate(decayRate);
 
         // In rampage the extra clip plays, or if it is null the plain one, each at a random pitch
         // of 0.9 to 1.3.

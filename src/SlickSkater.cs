@@ -63,7 +63,7 @@ public class SlickSkater : Player
             {
                 // Limits take-offs to one while rising; without it, each frame on the ramp would
                 // restart the jump.
-                if (vSpeed < 4)
+                if (vSpeed <= 0)
                 {
                     AudioManager.Instance.PlayAudioClip(DeliveryAudioClip, 1, 0.6f);
 

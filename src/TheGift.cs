@@ -19,13 +19,12 @@ public class TheGift : MonoBehaviour
 	{
 		// Setting unlocks.
 		P31Prefs.SetInt(CharacterToUnlock + " Unlocked", 1);
+		StartCoroutine(TransitionIntoShoppingCart());
 	}
 
 	void Update ()
 	{
 		transform.Rotate(0.0f, Time.deltaTime * 360.0f, 0.0f);
-		// Started on every frame.
-		StartCoroutine(TransitionIntoShoppingCart());
 	}
 
 	IEnumerator TransitionIntoShoppingCart()

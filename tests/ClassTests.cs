@@ -70,14 +70,26 @@ namespace Tests
 			int gameOvers = 0;
 			UserInterfaceCamera.OnActivateGameOverScreen += () => gameOvers++;
 			Launch();
-			Do("tap InstructionButton");
+			Do("tap InstructionButton", "wait 0.5");
 			EnergyBar bar = Find<EnergyBar>();
 			GameObject gameOverMenu = (GameObject)Build.Get(Find<UserInterfaceCamera>(), "GameOverMenu");
 
-			Build.Set(bar, "energy", new Vector3(0.001f, 1f, 1f));
+			// A drop-off box that goes back to its pool while the energy is out takes the delivery
+			// when it comes out again after another life.
+			int reached = 0;
+			DestinationBox.OnDestinationReached += position => reached++;
+			DestinationBox box = GameObject.Find("ObjectPools").GetComponentsInChildren<DestinationBox>(true)[0];
+			box.transform.position = Find<Player>().transform.position + Vector3.back * 10f;
+			box.gameObject.SetActive(true);
+			Build.Set(bar, "energy", new Vector3(-0.01f, 1f, 1f));
+			bar.SendMessage("CheckIfDepleted");
+			box.gameObject.SetActive(false);
 			EngineHost.Run(0.5f);
 			bar.SendMessage("IncreaseEnergy");
+			box.transform.position = Find<Player>().transform.position + Vector3.forward;
+			box.gameObject.SetActive(true);
 			EngineHost.Run(3f);
+			Assert.Equal(1, reached);
 			Assert.Equal(0, gameOvers);
 			Assert.False(gameOverMenu.activeSelf);
 
@@ -90,7 +102,26 @@ namespace Tests
 		}
 
 		[Fact]
-		public void RampageCrashesSpeedUpToTheCapAndFeedTheDecayAtItsLimit()
+		public void AfterACrashEmptiesTheBarAndAnotherLifeRunningDryStillEndsTheRun()
+		{
+			// The couple dances instead of wrecking, so the bar stays up for another life.
+			P31Prefs.SetString("CurrentCharacter", "Cute Couple");
+			int depleted = 0;
+			EnergyBar.OnEnergyDepleted += () => depleted++;
+			Launch();
+			Do("tap InstructionButton", "wait 0.5");
+			EnergyBar bar = Find<EnergyBar>();
+			Build.Set(bar, "energy", new Vector3(0.001f, 1f, 1f));
+			bar.SendMessage("DecreaseEnergy");
+			EngineHost.Run(0.5f);
+			bar.SendMessage("IncreaseEnergy");
+			Build.Set(bar, "energy", new Vector3(0.001f, 1f, 1f));
+			EngineHost.Run(0.5f);
+			Assert.Equal(1, depleted);
+		}
+
+		[Fact]
+		public void RampageCrashesRaiseSpeedAndDecayUpToTheirCaps()
 		{
 			P31Prefs.SetString("CurrentCharacter", "Rude Rhino");
 			Launch();
@@ -103,7 +134,7 @@ namespace Tests
 
 			rider.SendMessage("OnCrashAttack");
 			Assert.Equal(speed + step, (float)Build.Get(rider, "DrivingSpeed"), 3);
-			Assert.Equal(decay, bar.DecayRate);
+			Assert.Equal(decay + (float)Build.Get(rider, "DecayIncrease"), bar.DecayRate, 3);
 			Assert.True(Playing(rubble));
 
 			for (int i = 0; i < 200; i++)

@@ -141,6 +141,12 @@ namespace Tests
 				SteerToward(walker != null && Mathf.Abs(walker.transform.position.x) < 5f ? walker.transform.position.x : 0f);
 			}
 			Assert.True(before - Energy >= 0.15f, "a crash costs energy: " + before + " -> " + Energy);
+			// The walker hit goes back to its pool and comes out again standing still.
+			CitizenMovement hit = Array.Find(GameObject.Find("ObjectPools").GetComponentsInChildren<CitizenMovement>(), c => (bool)Example.Build.Get(c, "crashed"));
+			hit.gameObject.SetActive(false);
+			hit.gameObject.SetActive(true);
+			Assert.Equal(Vector3.zero, hit.GetComponent<Rigidbody>().velocity);
+			hit.gameObject.SetActive(false);
 			for (int i = 0; i < 200 && Energy <= before; i++)
 			{
 				before = Energy;

@@ -187,14 +187,22 @@ namespace Tests
 		{
 			Player skater = Play("Slick Skater");
 			Renderer body = GameObject.Find("Body").GetComponent<Renderer>();
+			int jumps = 0;
+			SlickSkater.OnJump += () => jumps++;
 			for (int i = 0; i < 300 && skater.transform.position.y < 0.3f; i++)
 				Do("wait 0.02");
 			Assert.True(skater.transform.position.y >= 0.3f, "a ramp launches the skater");
+			Assert.Equal(1, jumps);                                  // one take-off a ramp
 			Assert.Equal("Invincible", body.material.name);
 			float energy = Energy(skater);
 			Do("wait 1");
 			Assert.True(Energy(skater) >= energy, "no drain for 1.25 s after a jump");
-			RideToGameOver();
+			for (int i = 0; i < 4000 && GameObject.Find("GameOverMenu") == null; i++)
+			{
+				Ramp next = All<Ramp>().Where(r => r.transform.position.z > skater.transform.position.z + 1f)
+					.OrderBy(r => r.transform.position.z).FirstOrDefault();
+				SteerTo(skater, next != null ? next.transform.position : skater.transform.position + Vector3.forward);  // one trick a ramp
+			}
 			int tricks = PlayerPrefs.GetInt("Slick Skater", 0);
 			Assert.True(tricks >= 3);
 			Assert.Equal("Tricks: " + tricks, Text("GameOverDeliveries"));

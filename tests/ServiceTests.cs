@@ -255,12 +255,20 @@ namespace Tests
 			}
 			Assert.Equal(0, ads);
 
-			// The fourth game over: a rewarded video rains hearts once, then restarting shows an interstitial.
-			Do("tap MakeItRain", "wait 8");
+			// The fourth game over: a video skipped rains nothing and gives the sound back.
+			MyAdsManager.RewardedVideoResult = false;
+			Do("tap MakeItRain", "wait 1");
+			MyAdsManager.RewardedVideoResult = true;
 			Assert.Equal(1, ads);
+			Assert.Equal(0, rains);
+			Assert.True(Music > 0f);
+
+			// A video watched rains hearts once, then restarting shows an interstitial.
+			Do("tap MakeItRain", "wait 8");
+			Assert.Equal(2, ads);
 			Assert.Equal(1, rains);
 			Do("tap RestartButton", "wait 1");
-			Assert.Equal(2, ads);
+			Assert.Equal(3, ads);
 			Assert.True(silent);
 			Assert.True(Music > 0f);
 			Assert.True(SoundHeard());
@@ -269,7 +277,7 @@ namespace Tests
 			Do("tap RestartButton", "wait 1");
 			Assert.Equal("Delivery Dude", Scene);
 			Assert.False(GameOverShown);
-			Assert.Equal(2, ads);
+			Assert.Equal(3, ads);
 			Assert.Equal(1, rains);
 		}
 
