@@ -11,7 +11,7 @@ public class JeepScooter : Scooter {
         // Base handles player hits; Rex contact additionally uses the first contact point.
         base.OnCollisionEnter (collision);
 
-        if (collision.collider.CompareTag ("RavenousRex")) {
+        if (collision.collider.CompareTag ("RavenousRex") && !crashed) {
             AudioManager.Instance.PlayAudioClip (OnCrashAudioClip, 1F, 0.6F);
 
             ExplodeRex (collision.contacts[0].point);

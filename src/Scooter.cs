@@ -16,7 +16,8 @@ public class Scooter : MonoBehaviour
     private float speed;
     private float maxSpeed;
     [SerializeField]private LayerMask RaycastLayerMask;
-    private bool crashed, isFlashFinished;
+    protected bool crashed;
+    private bool isFlashFinished;
     private Renderer[] myRenderers;
     private Material[] myMaterials;
     [SerializeField] private Material CrashFlash;
