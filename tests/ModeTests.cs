@@ -76,8 +76,14 @@ namespace Tests
 
 		static DestinationBox NextBox(Player rider)
 		{
-			return All<DestinationBox>().Where(b => b.transform.position.z > rider.transform.position.z + 1f)
-				.OrderBy(b => b.transform.position.z).FirstOrDefault();
+			return Next<DestinationBox>(rider);
+		}
+
+		// The nearest active thing of that kind more than a unit ahead of the rider.
+		static T Next<T>(Player rider) where T : Component
+		{
+			return All<T>().Where(c => c.transform.position.z > rider.transform.position.z + 1f)
+				.OrderBy(c => c.transform.position.z).FirstOrDefault();
 		}
 
 		// Rides on until the game-over menu is shown.
@@ -131,8 +137,7 @@ namespace Tests
 			Animator animator = rhino.GetComponent<Animator>();
 			for (int i = 0; i < 400 && !animator.GetBool("Rampage"); i++)
 			{
-				CitizenMovement next = All<CitizenMovement>().Where(c => c.transform.position.z > rhino.transform.position.z + 1f)
-					.OrderBy(c => c.transform.position.z).FirstOrDefault();
+				CitizenMovement next = Next<CitizenMovement>(rhino);
 				SteerTo(rhino, next != null ? next.transform.position : rhino.transform.position + Vector3.forward);   // head-butts the walkers
 			}
 			Assert.True(animator.GetBool("Rampage"));
@@ -199,8 +204,7 @@ namespace Tests
 			Assert.True(Energy(skater) >= energy, "no drain for 1.25 s after a jump");
 			for (int i = 0; i < 4000 && GameObject.Find("GameOverMenu") == null; i++)
 			{
-				Ramp next = All<Ramp>().Where(r => r.transform.position.z > skater.transform.position.z + 1f)
-					.OrderBy(r => r.transform.position.z).FirstOrDefault();
+				Ramp next = Next<Ramp>(skater);
 				SteerTo(skater, next != null ? next.transform.position : skater.transform.position + Vector3.forward);  // one trick a ramp
 			}
 			int tricks = PlayerPrefs.GetInt("Slick Skater", 0);
