@@ -1,4 +1,4 @@
-// The gameplay scene's main menu (J2, J11..J17), each job driven from the start through the
+// The gameplay scene's main menu, each job driven from the start through the
 // example's commands.
 using System;
 using System.IO;
@@ -35,7 +35,6 @@ namespace Tests
 			return log.ToString();
 		}
 
-		// J2
 		[Fact]
 		public void InstructionButtonStartsTheRun()
 		{
@@ -53,7 +52,6 @@ namespace Tests
 			Assert.Equal(0f, SpinMasterDJ.Instance.Intro.volume);
 		}
 
-		// J11
 		[Fact]
 		public void SettingsButtonSwapsThePanels()
 		{
@@ -72,7 +70,6 @@ namespace Tests
 			Assert.Equal(InstructionsShown, At("InstructionsMenu"));
 		}
 
-		// J12
 		[Fact]
 		public void MusicButtonMutesAndIsRemembered()
 		{
@@ -94,7 +91,6 @@ namespace Tests
 			Assert.Equal(1f, SpinMasterDJ.Instance.Intro.volume);
 		}
 
-		// J13
 		[Fact]
 		public void SoundEffectsButtonSilencesEffects()
 		{
@@ -122,7 +118,6 @@ namespace Tests
 			return AudioManager.Instance.GetComponent<AudioSource>().isPlaying;
 		}
 
-		// J14
 		[Fact]
 		public void LanguageButtonSwitchesEveryText()
 		{
@@ -149,7 +144,6 @@ namespace Tests
 			Assert.StartsWith("加载中", GameObject.Find("LoadingText").GetComponent<TextMeshPro>().text);
 		}
 
-		// J15
 		[Fact]
 		public void BackKeyAsksBeforeQuitting()
 		{
@@ -168,7 +162,6 @@ namespace Tests
 			Assert.True(Application.isQuitting);
 		}
 
-		// J16
 		[Fact]
 		public void LinkButtonsOpenTheirPages()
 		{
@@ -177,7 +170,6 @@ namespace Tests
 			Assert.Equal(new[] { "https://www.instagram.com/example_developer/", "https://musician.example/", "http://publisher.example/" }, Application.OpenedUrls);
 		}
 
-		// J17
 		[Fact]
 		public void ShopButtonOpensTheSelectScreen()
 		{

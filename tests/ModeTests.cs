@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Tests
 {
-	// J24: each character's scene plays as its classes set out.
+	// Each character's scene plays as its classes set out.
 	public class ModeTests : GameTest
 	{
 		// Opens the character's scene from the start and begins a run.

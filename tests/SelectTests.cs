@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Tests
 {
-	// J18..J23: the character select screen ("ModeSelectScreen") and its store.
+	// The character select screen ("ModeSelectScreen") and its store.
 	public class SelectTests : GameTest
 	{
 		readonly List<eMyAdsTypes> adsShown = new List<eMyAdsTypes>();

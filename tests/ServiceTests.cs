@@ -1,4 +1,4 @@
-// J25 leaderboards and achievements, J26 cloud save, J27 ads, J28 camera effects.
+// Leaderboards and achievements, cloud save, ads, camera effects.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -111,7 +111,7 @@ namespace Tests
 			return sources.Exists(s => s.clip == probe && s.isPlaying);
 		}
 
-		// ---- J25 ----
+		// ---- Leaderboards and achievements ----
 
 		[Fact]
 		public void ScoreAchievementsAndTheChosenCharactersRankGoToPlayGames()
@@ -154,7 +154,7 @@ namespace Tests
 			Assert.True(PlayGameServices.isSignedIn());
 		}
 
-		// ---- J26 ----
+		// ---- Cloud save ----
 
 		[Fact]
 		public void CloudSaveRestoresANewerSaveAndSavesEachGameOverAndPurchase()
@@ -232,7 +232,7 @@ namespace Tests
 			EngineHost.Exceptions.Clear();
 		}
 
-		// ---- J27 ----
+		// ---- Ads ----
 
 		[Fact]
 		public void AnInterstitialComesEveryFourthGameOverAndAdsPauseTheSound()
@@ -306,7 +306,7 @@ namespace Tests
 			Assert.Equal("ModeSelectScreen", Scene);
 		}
 
-		// ---- J28 ----
+		// ---- Camera effects ----
 
 		[Fact]
 		public void TheCameraFollowsShakesZoomsAndTurnsGreyOnAWideScreen()
