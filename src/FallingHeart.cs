@@ -25,7 +25,7 @@ public class FallingHeart : MonoBehaviour
         var heartRainTapEffect =
             Instantiate(HeartRainTapEffect,
                         transform.position,
-                        Quaternion.identity) as GameObject;
+                        Quaternion.identity);
 
         // The tap effect shares the heart's parent so it stays in the same UI space.
         heartRainTapEffect.transform.parent    = transform.parent;

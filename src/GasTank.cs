@@ -77,7 +77,7 @@ public class GasTank : MonoBehaviour
                 yield return null;
             }
             transform.localPosition = Vector3.zero;
-            GameObject clone = Instantiate(EnergyPop, transform.position, transform.rotation) as GameObject;
+            GameObject clone = Instantiate(EnergyPop, transform.position, transform.rotation);
             clone.transform.parent = GUI.transform;
             clone.transform.rotation = Quaternion.Euler(-90, 0, 0);
             gameObject.SetActive(false);

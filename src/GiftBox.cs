@@ -66,7 +66,7 @@ public class GiftBox : MonoBehaviour
 		Instantiate(GiftBoxExplosion, transform.position, transform.rotation);
 
 		// Instantiate the Grumpy Goat...
-		GameObject gift = (GameObject) Instantiate(TheGrumpyGift, transform.position - new Vector3(0.0f, 1.0f, 0.0f), transform.rotation);
+		GameObject gift = Instantiate(TheGrumpyGift, transform.position - new Vector3(0.0f, 1.0f, 0.0f), transform.rotation);
 		// Parents the character to the box's parent so it stays under the same hierarchy after the
 		// box is destroyed.
 		gift.transform.parent = transform.parent;

@@ -36,10 +36,10 @@ public class HalloweenGiftBox : MonoBehaviour
 		Instantiate(GiftBoxExplosion, transform.position, transform.rotation);
 		
 		// Instantiate the Horrified Human and the Ghoul Gobbler...
-		GameObject gift = (GameObject) Instantiate(HorrifiedHumanGift, transform.position - new Vector3(1.5f, 1.0f, 0.0f), transform.rotation);
+		GameObject gift = Instantiate(HorrifiedHumanGift, transform.position - new Vector3(1.5f, 1.0f, 0.0f), transform.rotation);
 		// Both characters sit 1 unit below the box, offset 1.5 units to either side.
 		gift.transform.parent = transform.parent;
-		gift = (GameObject) Instantiate(GhoulGobblerGift, transform.position - new Vector3(-1.5f, 1.0f, 0.0f), transform.rotation);
+		gift = Instantiate(GhoulGobblerGift, transform.position - new Vector3(-1.5f, 1.0f, 0.0f), transform.rotation);
 		// Parented to the box's parent so they stay after the box is destroyed.
 		gift.transform.parent = transform.parent;
 		

@@ -55,7 +55,7 @@ public class HeartRainSpawner : MonoBehaviour
 
                 var fallingHeart = Instantiate(FallingHeart,
                                                transform.position,
-                                               transform.rotation) as GameObject;
+                                               transform.rotation);
 
                 fallingHeart.transform.parent = transform.parent;
             }

@@ -11,7 +11,7 @@ public class InstantiateGiftBox : MonoBehaviour
 		if (P31Prefs.GetInt("Grumpy Goat Unlocked", 0) == 0 && TotalHearts.Instance.TotalHeartsValue >= 50)
 		{
 			// Instantiate a Gift Box when it wants to be seen...
-			GameObject gift = Instantiate(GiftBox) as GameObject;
+			GameObject gift = Instantiate(GiftBox);
 			gift.transform.parent = transform;
 			// Places the box just in front of and below this object, tilted 15 degrees toward the
 			// camera.

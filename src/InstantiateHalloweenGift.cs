@@ -11,7 +11,7 @@ public class InstantiateHalloweenGift : MonoBehaviour
 		if (P31Prefs.GetInt("Horrified Human Unlocked", 0) == 0 || P31Prefs.GetInt("Ghoul Gobbler Unlocked", 0) == 0)
 		{
 			// Instantiate a Gift Box when it wants to be seen...
-			GameObject gift = Instantiate(HalloweenGiftBox) as GameObject;
+			GameObject gift = Instantiate(HalloweenGiftBox);
 			gift.transform.parent = transform;
 			// Uses the same placement as the ordinary gift box.
 			gift.transform.localPosition = new Vector3(0.0f, -0.4f, -2.0f);
