@@ -32,8 +32,7 @@ public class EscapeButton : MonoBehaviour
 		if (Input.GetKeyDown(KeyCode.Escape))
 		{
 			// If we are on one of those screens, go back a screen.
-			Scene currentScene = SceneManager.GetActiveScene();
-			if (currentScene.name == "ModeSelectScreen" || SceneManager.GetActiveScene().name == "IAPShoppingScene")
+			if (SceneManager.GetActiveScene().name == "ModeSelectScreen" || SceneManager.GetActiveScene().name == "IAPShoppingScene")
 			{
 				if(OnEscapeButtonAction != null)
 					OnEscapeButtonAction();

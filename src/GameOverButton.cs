@@ -15,8 +15,7 @@ public class GameOverButton : MonoBehaviour
     /// </summary>
     public void ButtonPress()
     {
-        Vector3 scaleStart = defaultScale;
-        transform.localScale = scaleStart;
+        transform.localScale = defaultScale;
         StopAllCoroutines();
         StartCoroutine(ButtonPressRoutine());
     }
