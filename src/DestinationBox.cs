@@ -58,11 +58,11 @@ public class DestinationBox : MonoBehaviour
     }
     private void Update()
     {
-        Vector3 screenPosition = Camera.main.transform.position;
+        Vector3 cameraPosition = Camera.main.transform.position;
 
         // Once the camera is more than 20 units past the box it can no longer be reached, so it
         // goes back to the pool.
-        if (screenPosition.z > transform.position.z + screenDistance)
+        if (cameraPosition.z > transform.position.z + screenDistance)
         {
             gameObject.SetActive(false);
         }

@@ -34,9 +34,9 @@ public class GasTank : MonoBehaviour
     private void Update()
     {
         transform.Rotate(0, Time.deltaTime * 180, 0);
-        Vector3 screenPosition = Camera.main.transform.position;
+        Vector3 cameraPosition = Camera.main.transform.position;
 
-        if (screenPosition.z > transform.position.z + screenDistance)
+        if (cameraPosition.z > transform.position.z + screenDistance)
         {
             gameObject.SetActive(false);
         }
