@@ -55,30 +55,30 @@ public class GasTank : MonoBehaviour
 	}
     IEnumerator TransitionToEnergyBar()
     {
-        GameObject GUI = GameObject.FindGameObjectWithTag("EnergyBar");
+        GameObject energyBar = GameObject.FindGameObjectWithTag("EnergyBar");
         // With no EnergyBar-tagged object the tank stays where it is, active but already
         // collected.
-        if (GUI != null)
+        if (energyBar != null)
         {
-            transform.parent = GUI.transform;
-            Vector3 goalScale = transform.localScale;
-            Vector3 goalPosition = transform.localPosition;
-            Vector3 delta = goalPosition - Vector3.zero;
+            transform.parent = energyBar.transform;
+            Vector3 currentScale = transform.localScale;
+            Vector3 currentPosition = transform.localPosition;
+            Vector3 delta = currentPosition - Vector3.zero;
 
             while (delta.sqrMagnitude > 0.05f)
             {
-                goalScale += (Vector3.zero - goalScale) * Time.deltaTime * 5;
-                transform.localScale = goalScale;
+                currentScale += (Vector3.zero - currentScale) * Time.deltaTime * 5;
+                transform.localScale = currentScale;
                 // Each frame moves a share of the remaining local offset toward the bar's origin;
                 // the loop ends when squared distance drops to 0.05.
-                goalPosition -= delta * Time.deltaTime * 10;
-                delta = goalPosition - Vector3.zero;
-                transform.localPosition = goalPosition;
+                currentPosition -= delta * Time.deltaTime * 10;
+                delta = currentPosition - Vector3.zero;
+                transform.localPosition = currentPosition;
                 yield return null;
             }
             transform.localPosition = Vector3.zero;
             GameObject clone = Instantiate(EnergyPop, transform.position, transform.rotation);
-            clone.transform.parent = GUI.transform;
+            clone.transform.parent = energyBar.transform;
             clone.transform.rotation = Quaternion.Euler(-90, 0, 0);
             gameObject.SetActive(false);
         }
