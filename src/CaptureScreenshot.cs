@@ -54,8 +54,8 @@ public class CaptureScreenshot : MonoBehaviour
 		// Waits for the end of the frame so the main camera renders a finished scene.
 		yield return new WaitForEndOfFrame();
 
-		int resWidth = (int) (512);
-        int resHeight = (int) (512);
+		int resWidth = 512;
+        int resHeight = 512;
 
         // The 512 by 512 target gives a square image whatever the screen aspect ratio is.
         RenderTexture rt = new RenderTexture(resWidth, resHeight, 24);
