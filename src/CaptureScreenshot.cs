@@ -41,8 +41,7 @@ public class CaptureScreenshot : MonoBehaviour
 	{
 		texture.wrapMode = TextureWrapMode.Clamp;
 		texture.filterMode = FilterMode.Bilinear;
-		Renderer renderer = GetComponent<Renderer>();
-		renderer.material.mainTexture = texture;
+		GetComponent<Renderer>().material.mainTexture = texture;
 	}
 
 	/// <summary>
