@@ -105,14 +105,14 @@ public class CaptureScreenshot : MonoBehaviour
 
 		// Each step covers 5 × fixedDeltaTime of the remaining gap. With 0.02 s that is 10%, an
 		// ease-out that stops within 0.1 units.
-		Vector3 currentDestination = transform.localPosition;
-		Vector3 checking = destinationPosition - currentDestination;
+		Vector3 currentPosition = transform.localPosition;
+		Vector3 distanceAway = destinationPosition - currentPosition;
 
-		while (checking.sqrMagnitude > 0.01f)
+		while (distanceAway.sqrMagnitude > 0.01f)
 		{
-			currentDestination += checking * Time.fixedDeltaTime * 5;
-			checking = destinationPosition - currentDestination;
-			transform.localPosition = currentDestination;
+			currentPosition += distanceAway * Time.fixedDeltaTime * 5;
+			distanceAway = destinationPosition - currentPosition;
+			transform.localPosition = currentPosition;
 
 			yield return new WaitForFixedUpdate();
 		}
