@@ -27,27 +27,27 @@ public class CitizenDelivery : CitizenDestination
         // Store our position.
         position = transform.position;
         
-        // Get our old elevation, old z position and speed.
+        // Get our old elevation, old z position and phase.
         float oldElevation = position.y;
         // The jump is anchored to the position at the moment of the call, and it loops until the
         // object is disabled.
         float oldZPosition = position.z;
         // Phase in radians, growing by 10 per second. One hop lasts π/10 s, about 0.31 s.
-        float speed = 0.0f;
+        float phase = 0.0f;
         
         // Repeat forever.
         while (true)
         {
-            // Increase speed.
-            speed += Time.deltaTime * 10;
+            // Increase phase.
+            phase += Time.deltaTime * 10;
             
             // Increase our Citizen's elevation.
             position.y = oldElevation + 
-                         (Mathf.Abs (Mathf.Sin (speed)) * 0.2f);
+                         (Mathf.Abs (Mathf.Sin (phase)) * 0.2f);
             
             // Increase our Citizen's z position.
             position.z = oldZPosition - 
-                        (Mathf.Cos (speed) * 0.1f) + 0.1f;
+                        (Mathf.Cos (phase) * 0.1f) + 0.1f;
             
             // Update our Citizen's position.
             transform.position = position;
