@@ -113,11 +113,11 @@ public class BuildingStorySelector : MonoBehaviour
 			currentUpperLevel.transform.position = currentUpperLevelPosition;
 			currentUpperLevel.transform.rotation = transform.rotation;
 
-			MeshRenderer mesh = currentUpperLevel.GetComponent<MeshRenderer>();
+			MeshRenderer roofRenderer = currentUpperLevel.GetComponent<MeshRenderer>();
 
-			if (mesh != null)
+			if (roofRenderer != null)
 			{
-				mesh.material = myMeshRenderer.material;
+				roofRenderer.material = myMeshRenderer.material;
 			}
 
 			currentUpperLevel.SetActive(true);
