@@ -43,7 +43,7 @@ public class CitizenCyclo : CitizenDestination
         else
         {
             // Runs on the second delivery near this citizen, once the heart flag is true.
-            ExitTaxi ();
+            ExitCyclo ();
         }
     }
     
@@ -131,7 +131,7 @@ public class CitizenCyclo : CitizenDestination
     }
 
     // Call this method to exit our Player from a Taxi.
-    private void ExitTaxi ()
+    private void ExitCyclo ()
     {
         // The side is sampled while the citizen is still parented, before the world position is
         // kept by unparenting.
