@@ -133,10 +133,10 @@ public class CameraEffects : MonoBehaviour
 	/// <summary>
 	/// The parameter is used as a target ortho size, not a field of view.
 	/// </summary>
-	public void ActivateZoomIn (float fieldOfView)
+	public void ActivateZoomIn (float orthoSize)
 	{
 		cameraState = CameraZoomState.ZoomIn;
-		destinationOrthoSize = fieldOfView;
+		destinationOrthoSize = orthoSize;
 	}
 	
 	public void ActivateZoomOut ()
