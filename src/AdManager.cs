@@ -232,9 +232,9 @@ public class AdManager : MonoBehaviour
     }
 
     public System.Action<bool> handlerRewardedBool;
-    public void ShowRewardedWithBool(System.Action<bool> ac)
+    public void ShowRewardedWithBool(System.Action<bool> handler)
     {
-        handlerRewardedBool = ac;
+        handlerRewardedBool = handler;
         MyAdsManager.Instance.ShowAds(eMyAdsTypes.VIDEO);
     }
 }
