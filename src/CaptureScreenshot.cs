@@ -41,8 +41,7 @@ public class CaptureScreenshot : MonoBehaviour
 	{
 		texture.wrapMode = TextureWrapMode.Clamp;
 		texture.filterMode = FilterMode.Bilinear;
-		Renderer renderer = GetComponent<Renderer>();
-		renderer.material.mainTexture = texture;
+		GetComponent<Renderer>().material.mainTexture = texture;
 	}
 
 	/// <summary>
@@ -54,8 +53,8 @@ public class CaptureScreenshot : MonoBehaviour
 		// Waits for the end of the frame so the main camera renders a finished scene.
 		yield return new WaitForEndOfFrame();
 
-		int resWidth = (int) (512);
-        int resHeight = (int) (512);
+		int resWidth = 512;
+        int resHeight = 512;
 
         // The 512 by 512 target gives a square image whatever the screen aspect ratio is.
         RenderTexture rt = new RenderTexture(resWidth, resHeight, 24);
@@ -106,14 +105,14 @@ public class CaptureScreenshot : MonoBehaviour
 
 		// Each step covers 5 × fixedDeltaTime of the remaining gap. With 0.02 s that is 10%, an
 		// ease-out that stops within 0.1 units.
-		Vector3 currentDestination = transform.localPosition;
-		Vector3 checking = destinationPosition - currentDestination;
+		Vector3 currentPosition = transform.localPosition;
+		Vector3 distanceAway = destinationPosition - currentPosition;
 
-		while (checking.sqrMagnitude > 0.01f)
+		while (distanceAway.sqrMagnitude > 0.01f)
 		{
-			currentDestination += checking * Time.fixedDeltaTime * 5;
-			checking = destinationPosition - currentDestination;
-			transform.localPosition = currentDestination;
+			currentPosition += distanceAway * Time.fixedDeltaTime * 5;
+			distanceAway = destinationPosition - currentPosition;
+			transform.localPosition = currentPosition;
 
 			yield return new WaitForFixedUpdate();
 		}
