@@ -130,7 +130,7 @@ public class CitizenCyclo : CitizenDestination
         transform.localEulerAngles = destinationEulerAngles;
     }
 
-    // Call this method to exit our Player from a Taxi.
+    // Call this method to exit our Player from a Cyclo.
     private void ExitCyclo ()
     {
         // The side is sampled while the citizen is still parented, before the world position is
