@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using System.Runtime.CompilerServices;
 
 public class PlayerRobbers : Player
 {
@@ -63,9 +62,9 @@ public class PlayerRobbers : Player
             // Pushes the player 1.5 units forward, out of the police collider.
             position += transform.forward * 1.5f;
 
-            if(onPoliceHit != null)
+            if(OnPoliceHit != null)
             {
-                onPoliceHit();
+                OnPoliceHit();
             }
         }
     }
@@ -95,19 +94,5 @@ public class PlayerRobbers : Player
 
     public delegate void DefaultAction();
     
-    private static DefaultAction onPoliceHit;
-
-    public static event DefaultAction OnPoliceHit
-    {
-        [MethodImpl(MethodImplOptions.Synchronized)]
-		add
-		{
-            onPoliceHit += value;
-		}
-        [MethodImpl(MethodImplOptions.Synchronized)]
-        remove
-        {
-            onPoliceHit -= value;
-		}
-	}
+    public static event DefaultAction OnPoliceHit;
 }

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using System.Runtime.CompilerServices;
 
 /// <summary>
 /// Raises OnReplayLevel when a loaded scene has the same build index as the last one, i.e. a
@@ -10,21 +9,7 @@ public class PreviousSceneManager : MonoBehaviour
 {
     public delegate void DefaultAction();
     
-    private static DefaultAction onReplayLevel;
-
-    public static event DefaultAction OnReplayLevel
-    {
-        [MethodImpl(MethodImplOptions.Synchronized)]
-        add
-        {
-            onReplayLevel += value;
-        }
-        [MethodImpl(MethodImplOptions.Synchronized)]
-        remove
-        {
-            onReplayLevel -= value;
-        }
-    }
+    public static event DefaultAction OnReplayLevel;
 
     // We'll use this to see if a scene is "new" or not, new scenes will cause index to not match, old scenes will
     private int previousScene = -1;
@@ -51,9 +36,9 @@ public class PreviousSceneManager : MonoBehaviour
 		// Sets time scale back to 1 on every load, in case the last scene paused or slowed time.
 		Time.timeScale = 1;
         
-        if(previousScene == newScene.buildIndex && onReplayLevel != null)
+        if(previousScene == newScene.buildIndex && OnReplayLevel != null)
         {
-			onReplayLevel();
+			OnReplayLevel();
 		}
 
 		// Updated after the compare so the next load is checked against this scene.
