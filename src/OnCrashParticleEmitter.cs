@@ -41,7 +41,7 @@ public class OnCrashParticleEmitter : MonoBehaviour
         if (isActive)
             return;
 
-        GameObject particles = Instantiate(Particles, transform.position, transform.rotation) as GameObject;
+        GameObject particles = Instantiate(Particles, transform.position, transform.rotation);
         // Parenting makes the particles follow this object as it moves.
         particles.transform.parent = transform;
     }

@@ -23,7 +23,7 @@ public class PlayerRampageBashParticles : MonoBehaviour
     {
         // A new pop is created for every crash and parented to this object, so it follows the
         // rider.
-        GameObject energyPop = Instantiate(EnergyPop, transform.position, Quaternion.Euler(-90f, 0,  0)) as GameObject;
+        GameObject energyPop = Instantiate(EnergyPop, transform.position, Quaternion.Euler(-90f, 0,  0));
         energyPop.transform.parent = transform;
     }
 }
