@@ -101,11 +101,11 @@ public partial class PlayerRampage : Player
                 }
                 else if (P31Prefs.GetInt("PlayerPreferencesParticleDetail") == 1)
                 {
-                    GameObject effect = Instantiate(rebarEffect, transform.position, transform.rotation);
+                    Instantiate(rebarEffect, transform.position, transform.rotation);
                 }
                 else if (P31Prefs.GetInt("PlayerPreferencesParticleDetail") == 2)
                 {
-                    GameObject effect = Instantiate(smokeEffect, transform.position, transform.rotation);
+                    Instantiate(smokeEffect, transform.position, transform.rotation);
                 }
             }
             else
