@@ -7,7 +7,7 @@ using UnityEngine;
 public class OnCrashParticleEmitter : MonoBehaviour
 {
     [SerializeField] GameObject Particles;
-    bool isActive;
+    bool isSuppressed;
 
     void OnEnable()
     {
@@ -17,10 +17,10 @@ public class OnCrashParticleEmitter : MonoBehaviour
         Player.OnBoundaryCrash += new Player.DefaultAction(InstantiateParticles);
         // Invincibility and an extra life both suppress the particles; invincibility ending or
         // energy running out turns them back on.
-        EnergyBar.OnInvincible += new EnergyBar.DefaultAction(Enable);
-        EnergyBar.OffInvincible += new EnergyBar.DefaultAction(Disable);
-        EnergyBar.OnAnotherLife += new EnergyBar.DefaultAction(Enable);
-        EnergyBar.OnEnergyDepleted += new EnergyBar.DefaultAction(Disable);
+        EnergyBar.OnInvincible += new EnergyBar.DefaultAction(SuppressParticles);
+        EnergyBar.OffInvincible += new EnergyBar.DefaultAction(AllowParticles);
+        EnergyBar.OnAnotherLife += new EnergyBar.DefaultAction(SuppressParticles);
+        EnergyBar.OnEnergyDepleted += new EnergyBar.DefaultAction(AllowParticles);
     }
 
     void OnDisable()
@@ -29,16 +29,16 @@ public class OnCrashParticleEmitter : MonoBehaviour
         SidewalkAccessory.OnCrash -= new SidewalkAccessory.DefaultAction(InstantiateParticles);
         Scooter.OnCrash -= new Scooter.DefaultAction(InstantiateParticles);
         Player.OnBoundaryCrash -= new Player.DefaultAction(InstantiateParticles);
-        EnergyBar.OnInvincible -= new EnergyBar.DefaultAction(Enable);
-        EnergyBar.OffInvincible -= new EnergyBar.DefaultAction(Disable);
-        EnergyBar.OnAnotherLife -= new EnergyBar.DefaultAction(Enable);
-        EnergyBar.OnEnergyDepleted -= new EnergyBar.DefaultAction(Disable);
+        EnergyBar.OnInvincible -= new EnergyBar.DefaultAction(SuppressParticles);
+        EnergyBar.OffInvincible -= new EnergyBar.DefaultAction(AllowParticles);
+        EnergyBar.OnAnotherLife -= new EnergyBar.DefaultAction(SuppressParticles);
+        EnergyBar.OnEnergyDepleted -= new EnergyBar.DefaultAction(AllowParticles);
     }
 
     void InstantiateParticles()
     {
         // The flag means suppressed, not enabled: true skips spawning.
-        if (isActive)
+        if (isSuppressed)
             return;
 
         GameObject particles = Instantiate(Particles, transform.position, transform.rotation);
@@ -46,13 +46,13 @@ public class OnCrashParticleEmitter : MonoBehaviour
         particles.transform.parent = transform;
     }
 
-    void Enable()
+    void SuppressParticles()
     {
-        isActive = true;
+        isSuppressed = true;
     }
 
-    void Disable()
+    void AllowParticles()
     {
-        isActive = false;
+        isSuppressed = false;
     }
 }
