@@ -387,15 +387,15 @@ public class Player : MonoBehaviour
 	/// </summary>
 	IEnumerator SlowDown()
 	{
-		float deceleration = DrivingSpeed;
+		float speed = DrivingSpeed;
 
-		while (deceleration > 0f)
+		while (speed > 0f)
 		{
 			CheckGround();
 
-			position += transform.forward * deceleration * Time.deltaTime;
+			position += transform.forward * speed * Time.deltaTime;
 			transform.position = position;
-			deceleration -= Time.deltaTime * 10f;
+			speed -= Time.deltaTime * 10f;
 
 			yield return null;
 		}
