@@ -221,9 +221,9 @@ public class LeaderboardsAndAchievements : MonoBehaviour
 	// This is when it is succesfully signed in to google play
 	// We get a param non null & non empty which is the name of the player
 	// that just logged in
-	void AuthenticationSucceededEvent( string param )
+	void AuthenticationSucceededEvent( string playerName )
 	{
-		Debug.Log( "authenticationSucceededEvent: " + param );
+		Debug.Log( "authenticationSucceededEvent: " + playerName );
 	}
 	
 	// doh we couldnt sign in...
@@ -235,7 +235,7 @@ public class LeaderboardsAndAchievements : MonoBehaviour
 	// This event is sent after we call PlayGameServices.reloadDataForKey.
 	// Passing back the key that was reloaded.  In this case should be
 	// GPGManager.AchievementsKey, which equals "achievements"
-	void ReloadDataForKeySucceededEvent( string param )
+	void ReloadDataForKeySucceededEvent( string key )
 	{
 		// Both flags are set on any reloaded key, so reporting depends on this event arriving.
 		hasLeaderboardData = true;
