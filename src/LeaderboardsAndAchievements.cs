@@ -107,8 +107,7 @@ public class LeaderboardsAndAchievements : MonoBehaviour
 				// name exactly.
 				if (leaderboardMetadata[i].title == SceneManager.GetActiveScene().name)
 				{
-					Scene activeScene = SceneManager.GetActiveScene();
-					string sceneName = activeScene.name;
+					string sceneName = SceneManager.GetActiveScene().name;
 					// Report score or distance, depending on the character.
 					if (sceneName != null)
 					{
