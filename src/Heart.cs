@@ -45,19 +45,19 @@ public class Heart : MonoBehaviour
 
     void OnEnable()
     {
-        OnShiftUp += new DefaultAction(ShiftUp);
-        OnMerge += new DefaultAction(Merge);
-        StartGame.OnTransitionIn += new StartGame.DefaultAction(ResetHeartCount);
-        UserInterfaceCamera.OnActivateGameOverScreen += new UserInterfaceCamera.DefaultAction(OnGameOver);
+        OnShiftUp += ShiftUp;
+        OnMerge += Merge;
+        StartGame.OnTransitionIn += ResetHeartCount;
+        UserInterfaceCamera.OnActivateGameOverScreen += OnGameOver;
         Initialize();
     }
 
     void OnDisable()
     {
-        OnShiftUp -= new DefaultAction(ShiftUp);
-        OnMerge -= new DefaultAction(Merge);
-        StartGame.OnTransitionIn -= new StartGame.DefaultAction(ResetHeartCount);
-        UserInterfaceCamera.OnActivateGameOverScreen -= new UserInterfaceCamera.DefaultAction(OnGameOver);
+        OnShiftUp -= ShiftUp;
+        OnMerge -= Merge;
+        StartGame.OnTransitionIn -= ResetHeartCount;
+        UserInterfaceCamera.OnActivateGameOverScreen -= OnGameOver;
     }
 
     void ResetHeartCount()

@@ -11,28 +11,28 @@ public class OnCrashParticleEmitter : MonoBehaviour
 
     void OnEnable()
     {
-        CitizenMovement.OnCrash += new CitizenMovement.DefaultAction(InstantiateParticles);
-        SidewalkAccessory.OnCrash += new SidewalkAccessory.DefaultAction(InstantiateParticles);
-        Scooter.OnCrash += new Scooter.DefaultAction(InstantiateParticles);
-        Player.OnBoundaryCrash += new Player.DefaultAction(InstantiateParticles);
+        CitizenMovement.OnCrash += InstantiateParticles;
+        SidewalkAccessory.OnCrash += InstantiateParticles;
+        Scooter.OnCrash += InstantiateParticles;
+        Player.OnBoundaryCrash += InstantiateParticles;
         // Invincibility and an extra life both suppress the particles; invincibility ending or
         // energy running out turns them back on.
-        EnergyBar.OnInvincible += new EnergyBar.DefaultAction(SuppressParticles);
-        EnergyBar.OffInvincible += new EnergyBar.DefaultAction(AllowParticles);
-        EnergyBar.OnAnotherLife += new EnergyBar.DefaultAction(SuppressParticles);
-        EnergyBar.OnEnergyDepleted += new EnergyBar.DefaultAction(AllowParticles);
+        EnergyBar.OnInvincible += SuppressParticles;
+        EnergyBar.OffInvincible += AllowParticles;
+        EnergyBar.OnAnotherLife += SuppressParticles;
+        EnergyBar.OnEnergyDepleted += AllowParticles;
     }
 
     void OnDisable()
     {
-        CitizenMovement.OnCrash -= new CitizenMovement.DefaultAction(InstantiateParticles);
-        SidewalkAccessory.OnCrash -= new SidewalkAccessory.DefaultAction(InstantiateParticles);
-        Scooter.OnCrash -= new Scooter.DefaultAction(InstantiateParticles);
-        Player.OnBoundaryCrash -= new Player.DefaultAction(InstantiateParticles);
-        EnergyBar.OnInvincible -= new EnergyBar.DefaultAction(SuppressParticles);
-        EnergyBar.OffInvincible -= new EnergyBar.DefaultAction(AllowParticles);
-        EnergyBar.OnAnotherLife -= new EnergyBar.DefaultAction(SuppressParticles);
-        EnergyBar.OnEnergyDepleted -= new EnergyBar.DefaultAction(AllowParticles);
+        CitizenMovement.OnCrash -= InstantiateParticles;
+        SidewalkAccessory.OnCrash -= InstantiateParticles;
+        Scooter.OnCrash -= InstantiateParticles;
+        Player.OnBoundaryCrash -= InstantiateParticles;
+        EnergyBar.OnInvincible -= SuppressParticles;
+        EnergyBar.OffInvincible -= AllowParticles;
+        EnergyBar.OnAnotherLife -= SuppressParticles;
+        EnergyBar.OnEnergyDepleted -= AllowParticles;
     }
 
     void InstantiateParticles()

@@ -11,13 +11,13 @@ public class ParanoidPatient : CrazyCyclist
     protected override void OnEnable()
     {
         base.OnEnable();
-        StartGame.OnTransitionIn += new StartGame.DefaultAction(EnableControls);
+        StartGame.OnTransitionIn += EnableControls;
     }
 
     protected override void OnDisable()
     {
         base.OnDisable();
-        StartGame.OnTransitionIn -= new StartGame.DefaultAction(EnableControls);
+        StartGame.OnTransitionIn -= EnableControls;
     }
 
     void EnableControls()

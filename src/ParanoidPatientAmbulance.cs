@@ -8,12 +8,12 @@ public class ParanoidPatientAmbulance : MonoBehaviour
 {
     void OnEnable()
     {
-        StartGame.OnTransitionIn += new StartGame.DefaultAction(TransitionIn);
+        StartGame.OnTransitionIn += TransitionIn;
     }
 
     void OnDisable()
     {
-        StartGame.OnTransitionIn -= new StartGame.DefaultAction(TransitionIn);
+        StartGame.OnTransitionIn -= TransitionIn;
     }
 
     void TransitionIn()
