@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Runtime.CompilerServices;
 
 public class SlickSkater : Player
 {
@@ -22,34 +21,8 @@ public class SlickSkater : Player
 
     public delegate void DefaultAction();
 
-    private static DefaultAction onJump;
-    private static DefaultAction onTrickPerformed;
-    public static event DefaultAction OnJump
-    {
-        [MethodImpl(MethodImplOptions.Synchronized)]
-        add
-        {
-            onJump += value;
-        }
-        [MethodImpl(MethodImplOptions.Synchronized)]
-        remove
-        {
-            onJump -= value;
-        }
-    }
-    public static event DefaultAction OnTrickPerformed
-    {
-        [MethodImpl(MethodImplOptions.Synchronized)]
-        add
-        {
-            onTrickPerformed += value;
-        }
-        [MethodImpl(MethodImplOptions.Synchronized)]
-        remove
-        {
-            onTrickPerformed -= value;
-        }
-    }
+    public static event DefaultAction OnJump;
+    public static event DefaultAction OnTrickPerformed;
 
     /// <summary>
     /// Ramp colliders tagged Jump start a jump; other ground sets the skater's height and pitch.
@@ -71,9 +44,9 @@ public class SlickSkater : Player
                     // Picks trick 1 to 6 (the upper limit of an int Random.Range is excluded).
                     myAnimator.SetInteger("Trick", Random.Range(1, 7));
 
-                    if(onJump != null)
+                    if(OnJump != null)
                     {
-                        onJump();
+                        OnJump();
                     }
                 }
             }
@@ -124,9 +97,9 @@ public class SlickSkater : Player
             heart.SetActive(true);
         }
 
-        if(onTrickPerformed != null)
+        if(OnTrickPerformed != null)
         {
-            onTrickPerformed();
+            OnTrickPerformed();
         }
     }
 
