@@ -56,10 +56,9 @@ public class ScreenshotButton : MonoBehaviour
 			string shareSubject = "Go Go Fast";
 			string shareTitle = "Go Go Fast";
 
-			var currentTexture2D = image;
 			// Encoding happens only on press, so nothing is written to disk unless the player
 			// shares.
-			byte[] bytes = currentTexture2D.EncodeToPNG();
+			byte[] bytes = image.EncodeToPNG();
 			System.IO.File.WriteAllBytes(screenshotPath, bytes);
 
 			Prime31.EtceteraAndroid.shareWithNativeShareIntent(shareMessage, shareSubject, shareTitle, screenshotPath);
