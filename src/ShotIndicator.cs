@@ -16,9 +16,7 @@ public class ShotIndicator : MonoBehaviour
             Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
             if (Physics.Raycast(ray, out hit, 200, touchMask, QueryTriggerInteraction.Collide))
             {
-                Vector3 hitPosition = hit.point;
-
-                Vector3 temp = hitPosition - transform.parent.position;
+                Vector3 temp = hit.point - transform.parent.position;
                 // The indicator sits 1.2 units from the parent, facing back toward it.
                 transform.position = transform.parent.position + temp.normalized * 1.2f;
                 transform.rotation = Quaternion.LookRotation(-temp, Vector3.up);
