@@ -95,7 +95,6 @@ public class ScooterSpawner : MonoBehaviour
         screenPoint = Camera.main.WorldToViewportPoint(transform.position);
         // A 0.1 margin past each viewport edge counts as visible, so scooters do not appear right
         // at the border.
-        bool onScreen = screenPoint.x > -0.1f && screenPoint.x < 1.1f && screenPoint.y > -0.1f && screenPoint.y < 1.1f;
-        return onScreen;
+        return screenPoint.x > -0.1f && screenPoint.x < 1.1f && screenPoint.y > -0.1f && screenPoint.y < 1.1f;
     }
 }
