@@ -21,7 +21,7 @@ public class ScooterSpawner : MonoBehaviour
     /// Counts scooters inside the trigger; spawning happens only at zero so a new scooter never
     /// overlaps one already there.
     /// </summary>
-    private int isClearToSpawn;
+    private int scootersInTrigger;
     private Vector3 screenPoint;
 
 	static ScooterSpawner()
@@ -43,7 +43,7 @@ public class ScooterSpawner : MonoBehaviour
 	{
         // Scooters inside the trigger give no exit event while this is disabled, so the count is
         // cleared.
-        isClearToSpawn = 0;
+        scootersInTrigger = 0;
     }
     void Update()
 	{
@@ -54,7 +54,7 @@ public class ScooterSpawner : MonoBehaviour
 
         timer += Time.deltaTime;
 
-        if (timer > spawnTime && isClearToSpawn == 0)
+        if (timer > spawnTime && scootersInTrigger == 0)
         {
             timer = 0.0f;
             spawnTime = Random.Range(minSpawnTime, maxSpawnTime);
@@ -80,14 +80,14 @@ public class ScooterSpawner : MonoBehaviour
     {
         if (other.tag == "Scooter")
         {
-            isClearToSpawn += 1;
+            scootersInTrigger += 1;
         }
     }
     void OnTriggerExit(Collider other)
     {
         if (other.tag == "Scooter")
         {
-            isClearToSpawn -= 1;
+            scootersInTrigger -= 1;
         }
     }
     bool IsSpawnerVisible()
