@@ -5,7 +5,7 @@ public class SidewalkAccessory : MonoBehaviour
 {
 	Rigidbody myRigidBody;
 	bool crashed = false;
-	bool isFlashed = false;
+	bool isFlashing = false;
 	Renderer[] myRenderers;
 	Material[] myMaterials;
 
@@ -27,7 +27,7 @@ public class SidewalkAccessory : MonoBehaviour
 	void OnEnable()
 	{
 		this.crashed = false;
-		this.isFlashed = false;
+		this.isFlashing = false;
 
 		myRigidBody.velocity = Vector3.zero;
 		myRigidBody.angularVelocity = Vector3.zero;		
@@ -35,7 +35,7 @@ public class SidewalkAccessory : MonoBehaviour
 
 	void OnDisable()
 	{        
-		if (this.crashed && isFlashed)
+		if (this.crashed && isFlashing)
 		{
 			for (int i = 0; i < myRenderers.Length; i++)
 			{
@@ -78,7 +78,7 @@ public class SidewalkAccessory : MonoBehaviour
 
 	IEnumerator Flash()
 	{
-		this.isFlashed = true;
+		this.isFlashing = true;
 
 		for (int i = 0; i < myRenderers.Length; i++)
 		{
@@ -94,6 +94,6 @@ public class SidewalkAccessory : MonoBehaviour
 			myRenderers[i].material = myMaterials[i];
 		}
 
-		this.isFlashed = false;
+		this.isFlashing = false;
 	}
 }
