@@ -19,19 +19,19 @@ public class TombstoneSpawner : GasTankSpawner
     // e.g. 1.0 gives 1.0 to 3.0 seconds.
     spawnTimer -= Random.Range(initialSpawnRate, initialSpawnRate*3.0f);
     // Grab an object from our object pool.
-    GameObject newEnergy = ObjectPools.CurrentObjectPool.DestinationBoxLeft.GetPooledObject();
+    GameObject tombstone = ObjectPools.CurrentObjectPool.DestinationBoxLeft.GetPooledObject();
 
     // If it isn't null, we have an object.
-    if (newEnergy != null)
+    if (tombstone != null)
     {
       // Set it's position to where the spawner is.
-      newEnergy.transform.position = transform.position;
+      tombstone.transform.position = transform.position;
       // Has the same rotation as the spawner.
-      newEnergy.transform.rotation = transform.rotation;
+      tombstone.transform.rotation = transform.rotation;
       // Turns the tombstone half a turn so it faces back toward the spawner's rear.
-      newEnergy.transform.Rotate(0.0f, 180.0f, 0.0f);
+      tombstone.transform.Rotate(0.0f, 180.0f, 0.0f);
       // And activate!
-      newEnergy.SetActive(true);
+      tombstone.SetActive(true);
     }
   }
   #endregion
