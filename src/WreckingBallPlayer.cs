@@ -35,17 +35,17 @@ public class WreckingBallPlayer : PlayerRampage
             Destroy(joints[i]);
         }
 
-        CharacterJoint[] cjoints = GetComponentsInChildren<CharacterJoint>();
-        for (int i = 0; i < cjoints.Length; i++)
+        CharacterJoint[] characterJoints = GetComponentsInChildren<CharacterJoint>();
+        for (int i = 0; i < characterJoints.Length; i++)
         {
-            Destroy(cjoints[i]);
+            Destroy(characterJoints[i]);
         }
 
-        Collider[] Ccolliders = GetComponentsInChildren<Collider>();
-        for (int i = 0; i < Ccolliders.Length; i++)
+        Collider[] colliders = GetComponentsInChildren<Collider>();
+        for (int i = 0; i < colliders.Length; i++)
         {
             // Colliders are made solid so the loose parts fall and hit things.
-            Ccolliders[i].isTrigger = false;
+            colliders[i].isTrigger = false;
         }
 
         Rigidbody[] RigidBodies = GetComponentsInChildren<Rigidbody>();
