@@ -10,10 +10,10 @@ public class SettingsButton : MonoBehaviour {
 	{
 		// Scans every behaviour, including inactive ones, under the grandparent. This requires the
 		// button to have a parent and a grandparent.
-		MonoBehaviour[] myres = transform.parent.parent.GetComponentsInChildren<MonoBehaviour>(true);
-		foreach (MonoBehaviour mr in myres)
+		MonoBehaviour[] behaviours = transform.parent.parent.GetComponentsInChildren<MonoBehaviour>(true);
+		foreach (MonoBehaviour behaviour in behaviours)
 		{
-			Debug.Log("##############: " + mr.GetType().Name + ", "+  mr.name);
+			Debug.Log("##############: " + behaviour.GetType().Name + ", "+  behaviour.name);
 		}
 
 		// Raises the shared settings event that drives the menu, settings, credits and language
@@ -23,15 +23,15 @@ public class SettingsButton : MonoBehaviour {
 	}
 
 	public void Awake () {
-		MonoBehaviour[] myres = transform.parent.parent.GetComponentsInChildren<MonoBehaviour>(true);
-		foreach (MonoBehaviour mr in myres)
+		MonoBehaviour[] behaviours = transform.parent.parent.GetComponentsInChildren<MonoBehaviour>(true);
+		foreach (MonoBehaviour behaviour in behaviours)
 		{
 			// Only the first TextMeshPro named "Title" is restyled with this button's font, then
 			// the scan stops.
-			if (mr.GetType() == typeof(TextMeshPro) && mr.name == "Title")
+			if (behaviour.GetType() == typeof(TextMeshPro) && behaviour.name == "Title")
 			{
 				TextMeshPro titleSource = GetComponentInChildren<TextMeshPro>();
-				TextMeshPro titleDes = mr as TextMeshPro;
+				TextMeshPro titleDes = behaviour as TextMeshPro;
 				Debug.Log("BBBBB: " + titleDes.fontSize);
 				titleDes.font = titleSource.font;
 				titleDes.fontSize = 80f;
