@@ -196,13 +196,13 @@ public class Snapshots : MonoBehaviour
 
 		this.isSnapshotLoaded = true;
 
-		object this_value;
+		object storedTimestamp;
 
 		long lastModifiedTimestamp = 0;
 
-		if(this.AndroidPlayerPrefs.TryGetValue("LastModifiedTimestamp", out this_value))
+		if(this.AndroidPlayerPrefs.TryGetValue("LastModifiedTimestamp", out storedTimestamp))
 		{
-            lastModifiedTimestamp = Convert.ToInt64(this_value);
+            lastModifiedTimestamp = Convert.ToInt64(storedTimestamp);
 		}
 
 		long playerPrefTimestamp = Convert.ToInt64(PlayerPrefs.GetString("LastModifiedTimestamp", "0"));
