@@ -189,7 +189,7 @@ public class CameraEffects : MonoBehaviour
 
 			// Each axis jumps a full plus or minus damper, so the shake is a jitter, not a smooth
 			// wobble.
-			shakeOffset = new Vector3(NextFloat(), NextFloat(), NextFloat()) * damper;
+			shakeOffset = new Vector3(RandomSign(), RandomSign(), RandomSign()) * damper;
 
 			// Resetting first keeps offsets from building up over frames.
 			transform.localEulerAngles = originalAngle;
@@ -248,7 +248,7 @@ public class CameraEffects : MonoBehaviour
 		cameraState = CameraZoomState.Zoom;
 	}
 
-	float NextFloat ()
+	float RandomSign ()
 	{
 		// Range with ints excludes the top, so this is a fair coin between 1 and -1.
 		if(Random.Range(0,2) == 0){

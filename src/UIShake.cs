@@ -67,14 +67,14 @@ public class UIShake : MonoBehaviour {
 			// Quadratic falloff. With magnitude 0.1 and duration 0.1, halfway gives 0.1 * (1 -
 			// 0.25) = 0.075.
 			float mag = shakeMagnitude * (1f - ratio * ratio);
-			shakeOffset = new Vector3 (NextFloat (), NextFloat (), NextFloat ()) * mag;
+			shakeOffset = new Vector3 (RandomSign (), RandomSign (), RandomSign ()) * mag;
 			transform.localPosition += shakeOffset;
 		} else {
 			transform.localPosition = originalPosition;
 		}
 	}
 
-	float NextFloat ()
+	float RandomSign ()
 	{
 		// Each axis gets either +1 or -1, so every offset lies on a cube corner scaled by mag.
 		return Random.Range (0, 2) != 0 ? 1f : -1f;
